@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+using Norritia.Flow;
+using Norritia.Flow.Layout;
+namespace demo
+{
+    static class Program
+    {
+        /// <summary>
+        /// Windows Forms needs a single-threaded apartment on the UI thread.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Mainform());
+        }
+    }
+}
