@@ -1,0 +1,141 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Norritia.Flow
+{
+	/// <summary>
+	/// The view of the diagram: the conversion between client pixels and diagram coordinates
+	/// (PageUnit, Zoom and scroll position) and the scroll range.
+	/// </summary>
+	public partial class AddFlow
+	{
+		/// <summary>Resolution of the screen the control converts PageUnit with</summary>
+		internal const float ScreenDpi = 96;
+
+		/// <summary>Set when the scroll range must be computed again before the next paint</summary>
+		private bool scrollRangeDirty = true;
+
+		/// <summary>Gets the item under the mouse, or null</summary>
+		[Browsable(false)]
+		public Item HitItem
+		{
+			get { return GetItemAt(PointToAddFlow(PointToClient(Control.MousePosition))); }
+		}
+
+		/// <summary>Gets the size from the origin to the farthest right and bottom edge of the items</summary>
+		[Browsable(false)]
+		public SizeF Extent
+		{
+			get
+			{
+				float right = 0, bottom = 0;
+				foreach (Item item in items)
+				{
+					RectangleF r = GetItemBounds(item);
+					right = Math.Max(right, r.Right);
+					bottom = Math.Max(bottom, r.Bottom);
+				}
+				return new SizeF(right, bottom);
+			}
+		}
+
+		/// <summary>Converts a point in client pixels to diagram coordinates</summary>
+		public PointF PointToAddFlow(Point pt)
+		{
+			Point scroll = AutoScrollPosition;
+			float k = PixelsPerUnit;
+			return new PointF((pt.X - scroll.X) / k, (pt.Y - scroll.Y) / k);
+		}
+
+		/// <summary>Zooms and scrolls so that a rectangle of the diagram fills the view</summary>
+		public void ZoomRectangle(RectangleF rc)
+		{
+			if (rc.Width <= 0 || rc.Height <= 0)
+				return;
+			float unit = ScreenDpi / UnitsPerInch(pageUnit);
+			Size client = ClientSize;
+			Zoom = Math.Min(client.Width / (rc.Width * unit), client.Height / (rc.Height * unit));
+			UpdateScrollRange();
+			float k = PixelsPerUnit;
+			AutoScrollPosition = new Point((int)(rc.X * k), (int)(rc.Y * k));
+			Invalidate();
+		}
+
+		/// <summary>Gets the number of client pixels of one diagram unit at the current zoom</summary>
+		internal float PixelsPerUnit
+		{
+			get { return ScreenDpi / UnitsPerInch(pageUnit) * zoom; }
+		}
+
+		/// <summary>Converts a point in diagram coordinates to client pixels</summary>
+		internal PointF DiagramToClient(PointF pt)
+		{
+			Point scroll = AutoScrollPosition;
+			float k = PixelsPerUnit;
+			return new PointF(pt.X * k + scroll.X, pt.Y * k + scroll.Y);
+		}
+
+		/// <summary>Number of units of a GraphicsUnit in one inch</summary>
+		internal static float UnitsPerInch(GraphicsUnit unit)
+		{
+			switch (unit)
+			{
+				case GraphicsUnit.Point:
+					return 72;
+				case GraphicsUnit.Inch:
+					return 1;
+				case GraphicsUnit.Millimeter:
+					return 25.4f;
+				case GraphicsUnit.Document:
+					return 300;
+				default:
+					return ScreenDpi;
+			}
+		}
+
+		/// <summary>
+		/// Sets a Graphics so that it draws in diagram coordinates: PageUnit, Zoom and the scroll
+		/// position.
+		/// </summary>
+		internal void SetViewTransform(Graphics g)
+		{
+			Point scroll = AutoScrollPosition;
+			float k = PixelsPerUnit;
+			g.PageUnit = pageUnit == GraphicsUnit.World ? GraphicsUnit.Pixel : pageUnit;
+			g.PageScale = zoom;
+			g.TranslateTransform(scroll.X / k, scroll.Y / k);
+		}
+
+		/// <summary>Gets the box an item covers in diagram coordinates</summary>
+		internal RectangleF GetItemBounds(Item item)
+		{
+			BoxItem box = item as BoxItem;
+			if (box != null)
+				return box.Bounds;
+			PointF[] pts = ((Link)item).GetPathPoints();
+			if (pts.Length == 0)
+				return RectangleF.Empty;
+			float left = pts[0].X, top = pts[0].Y, right = left, bottom = top;
+			foreach (PointF p in pts)
+			{
+				left = Math.Min(left, p.X);
+				top = Math.Min(top, p.Y);
+				right = Math.Max(right, p.X);
+				bottom = Math.Max(bottom, p.Y);
+			}
+			return RectangleF.FromLTRB(left, top, right, bottom);
+		}
+
+		/// <summary>Sets the scroll range to the extent of the diagram</summary>
+		internal void UpdateScrollRange()
+		{
+			scrollRangeDirty = false;
+			SizeF extent = Extent;
+			float k = PixelsPerUnit;
+			AutoScrollMinSize = new Size((int)Math.Ceiling(extent.Width * k) + 1, (int)Math.Ceiling(extent.Height * k) + 1);
+		}
+	}
+}
