@@ -129,6 +129,28 @@ namespace Norritia.Flow
 			return RectangleF.FromLTRB(left, top, right, bottom);
 		}
 
+		/// <summary>Size of a selection handle, in client pixels</summary>
+		internal const int HandleSize = 7;
+
+		/// <summary>
+		/// Gets the centres of the selection handles of an item: the four corners and the four side
+		/// middles of a node or caption (left top, top, right top, right, right bottom, bottom,
+		/// left bottom, left), the points of a link.
+		/// </summary>
+		internal PointF[] GetHandlePoints(Item item)
+		{
+			BoxItem box = item as BoxItem;
+			if (box == null)
+				return ((Link)item).Points.Raw.ToArray();
+			RectangleF r = box.Bounds;
+			float cx = r.X + r.Width / 2, cy = r.Y + r.Height / 2;
+			return new PointF[]
+			{
+				new PointF(r.Left, r.Top), new PointF(cx, r.Top), new PointF(r.Right, r.Top), new PointF(r.Right, cy),
+				new PointF(r.Right, r.Bottom), new PointF(cx, r.Bottom), new PointF(r.Left, r.Bottom), new PointF(r.Left, cy)
+			};
+		}
+
 		/// <summary>Sets the scroll range to the extent of the diagram</summary>
 		internal void UpdateScrollRange()
 		{
