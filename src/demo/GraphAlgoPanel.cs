@@ -244,6 +244,7 @@ namespace demo
 			IEnumerable<Node> nodes = addflow.Items.OfType<Node>();
 			IEnumerable<Link> links = addflow.Items.OfType<Link>();
 			Connect.Begin(nodes, links);
+			SetCosts(links);
 			IEnumerable<Node> selectedNodes = addflow.SelectedItems.OfType<Node>();
 			// Colours are not reset between iterations, so with several nodes selected the red
 			// links are the union of every node's tree.
@@ -273,6 +274,7 @@ namespace demo
 			IEnumerable<Node> nodes = addflow.Items.OfType<Node>();
 			IEnumerable<Link> links = addflow.Items.OfType<Link>();
 			Connect.Begin(nodes, links);
+			SetCosts(links);
 			IEnumerable<Node> selectedNodes = addflow.SelectedItems.OfType<Node>();
 			foreach (Node node in selectedNodes)
 			{
@@ -305,6 +307,20 @@ namespace demo
 			foreach (Link link in links)
 			{
 				EmphasizeLink(link, addflow.LinkModel.DrawColor);
+			}
+		}
+
+		/// <summary>
+		/// Passes the cost entered in the Cost dialog (the link's text) to the algorithms; a link
+		/// without a number costs 0.
+		/// </summary>
+		private void SetCosts(IEnumerable<Link> links)
+		{
+			foreach (Link link in links)
+			{
+				int cost;
+				int.TryParse(link.Text, out cost);
+				Connect.SetCost(link, cost);
 			}
 		}
 

@@ -565,7 +565,7 @@ namespace Norritia.AlgoFlow
             // Cut points are never visited, so the loop ends once every other node has a group.
             // Groups are numbered from 1 and cut points keep 0. A group here is a set of nodes
             // still joined once all cut points are taken out.
-            while (visitedCount < count - articulationNodes.Count)
+            while (visitedCount < count - articulationNodes.Distinct().Count())
             {
                 foreach (var node in nodes)
                 {

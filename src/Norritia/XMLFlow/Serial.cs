@@ -103,7 +103,11 @@ namespace Norritia.XMLFlow
 
             // Save items (nodes, links and captions).
             // Meanwhile, save their identifiers at the edges of the links.
-            IList list = IsSelected ? af.SelectedItems : af.Items;
+            IList all = IsSelected ? af.SelectedItems : af.Items;
+            // A link is written only when both its nodes are, so the skipped links are left out
+            // before numbering: the indices then match the order in which the reader numbers them.
+            IList list = all.Cast<Item>().Where(i => !(i is Link) ||
+                (all.Contains(((Link)i).Org) && all.Contains(((Link)i).Dst))).ToList();
 
             foreach (Item item in list)
             {
@@ -2236,15 +2240,12 @@ namespace Norritia.XMLFlow
                             num--;
                         if (myLink.IsAdjustDst)
                             num--;
-                        if ((myLink.LineStyle == LineStyle.Normal) ||
-                            (myLink.LineStyle == LineStyle.Arc))
+                        // The new link already has the inner points of its style (a self-loop
+                        // and the curved and orthogonal styles start with some); add the others.
+                        num = num - (myLink.CountPoints() - 2);
+                        for (int j = 0; j < num; j++)
                         {
-                            if (myLink.Org == myLink.Dst)
-                                num = num - 2;
-                            for (int j = 0; j < num; j++)
-                            {
-                                myLink.AddPoint(new PointF(0, 0));
-                            }
+                            myLink.AddPoint(new PointF(0, 0));
                         }
                         int first = myLink.IsAdjustOrg ? 0 : 1;
                         int last = myLink.IsAdjustDst ? myLink.CountPoints() : myLink.CountPoints() - 1;
