@@ -30,9 +30,9 @@ namespace demo
             {
                 DataObject data = new DataObject();
                 data.SetData(DataFormats.Bitmap, new Bitmap(mf));
-                // A clipboard that keeps its data after the program ends holds it serialized. Mono
-                // cannot save a Metafile, and a value that fails there would break every later
-                // clipboard read, so the metafile goes on only when it serializes.
+                // Mono's X11 clipboard serializes what it holds whenever the clipboard is read, and
+                // it cannot save a Metafile: such a value would throw in the message loop at every
+                // later read. So the metafile goes on only where it serializes.
                 if (CanSerialize(mf))
                 {
                     data.SetData(DataFormats.EnhancedMetafile, mf);
