@@ -25,8 +25,8 @@ namespace Tests
 						Application.DoEvents();
 						AddFlow af = (AddFlow)addflow.GetValue(form);
 						Assert.NotSame(previous, af);
-						// The user draws the diagrams of these two samples.
-						Assert.True(af.Items.Count > 0 || sample.Name == "Derive Node" || sample.Name == "Drag & Drop", sample.Name);
+						// These three samples start empty: the user or a button fills them.
+						Assert.True(af.Items.Count > 0 || sample.Name == "Derive Node" || sample.Name == "Drag & Drop" || sample.Name == "Stress", sample.Name);
 						previous = af;
 						samples++;
 					}
