@@ -164,7 +164,7 @@ public class Mainform : System.Windows.Forms.Form
                case 8: format = ImageFormat.Tiff; break;
                case 9: format = ImageFormat.Wmf; break;
             }
-            metafile.Save(dlg.FileName, format);
+            new Bitmap(metafile).Save(dlg.FileName, format);
         }
     }
     
