@@ -56,8 +56,14 @@ namespace Norritia.Flow
 			if (rc.Width <= 0 || rc.Height <= 0)
 				return;
 			float unit = ScreenDpi / UnitsPerInch(pageUnit);
+			// The view without its scroll bars (Mono counts them in ClientSize), less the pixel
+			// the scroll range adds
 			Size client = ClientSize;
-			Zoom = Math.Min(client.Width / (rc.Width * unit), client.Height / (rc.Height * unit));
+			if (VScroll && Width - client.Width >= SystemInformation.VerticalScrollBarWidth)
+				client.Width += SystemInformation.VerticalScrollBarWidth;
+			if (HScroll && Height - client.Height >= SystemInformation.HorizontalScrollBarHeight)
+				client.Height += SystemInformation.HorizontalScrollBarHeight;
+			Zoom = Math.Min((client.Width - 2) / (rc.Width * unit), (client.Height - 2) / (rc.Height * unit));
 			UpdateScrollRange();
 			float k = PixelsPerUnit;
 			AutoScrollPosition = new Point((int)(rc.X * k), (int)(rc.Y * k));
@@ -98,15 +104,17 @@ namespace Norritia.Flow
 
 		/// <summary>
 		/// Sets a Graphics so that it draws in diagram coordinates: PageUnit, Zoom and the scroll
-		/// position.
+		/// position, as a world transform over pixels (libgdiplus misplaces text and gradients in
+		/// other page units). Text is drawn in fonts sized in diagram units.
 		/// </summary>
 		internal void SetViewTransform(Graphics g)
 		{
 			Point scroll = AutoScrollPosition;
 			float k = PixelsPerUnit;
-			g.PageUnit = pageUnit == GraphicsUnit.World ? GraphicsUnit.Pixel : pageUnit;
-			g.PageScale = zoom;
-			g.TranslateTransform(scroll.X / k, scroll.Y / k);
+			g.PageUnit = GraphicsUnit.Pixel;
+			g.PageScale = 1;
+			g.TranslateTransform(scroll.X, scroll.Y);
+			g.ScaleTransform(k, k);
 		}
 
 		/// <summary>Gets the box an item covers in diagram coordinates</summary>

@@ -251,7 +251,7 @@ namespace Norritia.Flow
 		/// <summary>Gets the points of the drawn line, curves flattened</summary>
 		internal virtual PointF[] GetPathPoints()
 		{
-			return points.Raw.ToArray();
+			return AddFlow.GetLinePoints(lineStyle, points.Raw, roundedCornerSize);
 		}
 
 		private void SetEnd(ref Node end, Node value, string name)
