@@ -390,15 +390,7 @@ namespace Norritia.Flow
 		/// <summary>The box a link's drawing may cover: its line, arrows and text</summary>
 		private RectangleF LinkDrawBounds(Graphics g, Link link, PointF[] pts)
 		{
-			float left = float.MaxValue, top = float.MaxValue, right = float.MinValue, bottom = float.MinValue;
-			foreach (PointF p in pts)
-			{
-				left = Math.Min(left, p.X);
-				top = Math.Min(top, p.Y);
-				right = Math.Max(right, p.X);
-				bottom = Math.Max(bottom, p.Y);
-			}
-			RectangleF r = Inflate(RectangleF.FromLTRB(left, top, right, bottom), LinkMargin + link.Thickness + link.JumpSize);
+			RectangleF r = Inflate(GetItemBounds(link), LinkMargin + link.Thickness + link.JumpSize);
 			if (!string.IsNullOrEmpty(link.Text))
 			{
 				float angle;
@@ -439,11 +431,12 @@ namespace Norritia.Flow
 		/// <summary>Draws an arrow path transformed: closed figures filled, every figure stroked</summary>
 		private static void DrawArrowPath(Graphics g, GraphicsPath arrow, Matrix m, Pen pen, Brush fill)
 		{
-			using (GraphicsPath path = (GraphicsPath)arrow.Clone())
+			GraphicsPath path = (GraphicsPath)arrow.Clone();
+			path.Transform(m);
+			using (path)
+			using (GraphicsPathIterator it = new GraphicsPathIterator(path))
 			using (GraphicsPath figure = new GraphicsPath())
 			{
-				path.Transform(m);
-				GraphicsPathIterator it = new GraphicsPathIterator(path);
 				bool closed;
 				while (it.NextSubpath(figure, out closed) > 0)
 				{
@@ -452,7 +445,6 @@ namespace Norritia.Flow
 					if (pen != null)
 						g.DrawPath(pen, figure);
 				}
-				it.Dispose();
 			}
 		}
 
