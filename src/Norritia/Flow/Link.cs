@@ -336,8 +336,10 @@ namespace Norritia.Flow
 				}
 				else if (lineStyle == LineStyle.Bezier || lineStyle == LineStyle.Spline || lineStyle == LineStyle.CompatibilityLink)
 				{
-					list.Add(new PointF(a.X + (b.X - a.X) / 3, a.Y + (b.Y - a.Y) / 3));
-					list.Add(new PointF(a.X + (b.X - a.X) * 2 / 3, a.Y + (b.Y - a.Y) * 2 / 3));
+					// Thirds of the way between the outlines, so that no inner point falls inside a node
+					PointF p = isAdjustOrg || org.HasPin(pinOrg) ? a : org.GetOutlinePoint(b), q = isAdjustDst || dst.HasPin(pinDst) ? b : dst.GetOutlinePoint(a);
+					list.Add(new PointF(p.X + (q.X - p.X) / 3, p.Y + (q.Y - p.Y) / 3));
+					list.Add(new PointF(p.X + (q.X - p.X) * 2 / 3, p.Y + (q.Y - p.Y) * 2 / 3));
 				}
 				else if (lineStyle == LineStyle.VH)
 					list.Add(new PointF(a.X, b.Y));
