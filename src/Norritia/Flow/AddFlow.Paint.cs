@@ -290,8 +290,11 @@ namespace Norritia.Flow
 			{
 				format.Alignment = p < 3 ? StringAlignment.Near : p < 6 ? StringAlignment.Far : StringAlignment.Center;
 				format.FormatFlags = StringFormatFlags.NoClip;
-				// A little wider than measured, so the lines break as they were measured
-				rect.Inflate(rect.Width / 50 + 1, 0);
+				// A little wider than measured, on the side away from the alignment, so that the
+				// lines break as they were measured
+				float d = rect.Width / 50 + 1;
+				rect.X -= p < 3 ? 0 : p < 6 ? d : d / 2;
+				rect.Width += d;
 				g.DrawString(text, font, brush, rect, format);
 			}
 		}

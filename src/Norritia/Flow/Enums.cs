@@ -112,7 +112,7 @@ namespace Norritia.Flow
 		CenterMiddle,
 		/// <summary>Center bottom</summary>
 		CenterBottom,
-		/// <summary>Centered at the top, below the image</summary>
+		/// <summary>Centered at the top, with the image in the space below the text</summary>
 		InsideTop
 	}
 
