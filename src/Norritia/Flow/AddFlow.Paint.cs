@@ -34,9 +34,9 @@ namespace Norritia.Flow
 			PointF o = PointToAddFlow(e.ClipRectangle.Location);
 			RectangleF clip = new RectangleF(o.X, o.Y, e.ClipRectangle.Width / k, e.ClipRectangle.Height / k);
 			if (gridDraw)
-				DrawGrid(g, clip, k);
+				DrawGrid(new Canvas(g), clip, k);
 			g.SmoothingMode = SmoothingMode.AntiAlias;
-			DrawItems(g, false, clip);
+			DrawItems(new Canvas(g), false, clip);
 			using (Pen pen = new Pen(pinDrawColor, 1 / k))
 			{
 				foreach (Item item in items)
@@ -54,16 +54,16 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>
-		/// Draws the items in z-order, without grid, pins or handles, onto a Graphics already set
+		/// Draws the items in z-order, without grid, pins or handles, onto a canvas already set
 		/// to diagram coordinates; only the selected items when selectedOnly is true.
 		/// </summary>
-		internal void DrawDiagram(Graphics g, bool selectedOnly)
+		internal void DrawDiagram(Canvas g, bool selectedOnly)
 		{
 			DrawItems(g, selectedOnly, g.ClipBounds);
 		}
 
 		/// <summary>Draws the items that reach into clip, in z-order</summary>
-		private void DrawItems(Graphics g, bool selectedOnly, RectangleF clip)
+		private void DrawItems(Canvas g, bool selectedOnly, RectangleF clip)
 		{
 			List<PointF[]> lines = canShowJumps ? new List<PointF[]>() : null;
 			foreach (Item item in items)
@@ -84,10 +84,10 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>Draws an item, or hands it to the OwnerDraw event when IsOwnerDraw</summary>
-		private void DrawOrHandOver(Graphics g, Item item, PointF[] pts, List<PointF[]> earlierLines)
+		private void DrawOrHandOver(Canvas g, Item item, PointF[] pts, List<PointF[]> earlierLines)
 		{
 			if (item.IsOwnerDraw)
-				FireOwnerDraw(g, item);
+				FireOwnerDraw(g.Graphics, item);
 			else if (pts != null)
 				DrawLink(g, (Link)item, pts, earlierLines);
 			else
@@ -97,7 +97,7 @@ namespace Norritia.Flow
 		#region Grid, pins and handles
 
 		/// <summary>Draws the grid over clip in GridStyle, GridColor and GridSize</summary>
-		private void DrawGrid(Graphics g, RectangleF clip, float k)
+		private void DrawGrid(Canvas g, RectangleF clip, float k)
 		{
 			float sx = gridSize.Width, sy = gridSize.Height, px = 1 / k;
 			if (sx * k < 4 || sy * k < 4)
@@ -186,7 +186,7 @@ namespace Norritia.Flow
 		#region Nodes and captions
 
 		/// <summary>Draws a node or a caption: shadow, fill, outline, image and text</summary>
-		private void DrawBox(Graphics g, BoxItem box)
+		private void DrawBox(Canvas g, BoxItem box)
 		{
 			RectangleF r = box.Bounds;
 			ShapeFamily family = box.ShapeFamily;
@@ -217,7 +217,7 @@ namespace Norritia.Flow
 		/// Draws the image of a box item at ImagePosition inside ImageMargin, and its text at
 		/// TextPosition inside TextMargin; InsideTop puts the image in the space below the text
 		/// </summary>
-		private void DrawContent(Graphics g, BoxItem box, RectangleF r)
+		private void DrawContent(Canvas g, BoxItem box, RectangleF r)
 		{
 			string text = box.Text;
 			using (Font font = DiagramFont(box.Font))
@@ -240,7 +240,7 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>Draws the shadow of a shape in ShadowColor: shifted by ShadowSize (RightBottom) or lying flat under it (Ground)</summary>
-		private static void DrawShadow(Graphics g, BoxItem box, GraphicsPath path)
+		private static void DrawShadow(Canvas g, BoxItem box, GraphicsPath path)
 		{
 			if (box.ShadowStyle == ShadowStyle.NoShadow || box.Size.Height <= 0)
 				return;
@@ -277,7 +277,7 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>Draws text in an item's Font and TextColor in a box, lines aligned as position says, a box of FillColor behind it when BackMode is Opaque</summary>
-		private static void DrawText(Graphics g, Item item, Font font, string text, RectangleF rect, TextPosition position)
+		private static void DrawText(Canvas g, Item item, Font font, string text, RectangleF rect, TextPosition position)
 		{
 			if (item.BackMode == BackMode.Opaque)
 			{
@@ -326,7 +326,7 @@ namespace Norritia.Flow
 		#region Links
 
 		/// <summary>Draws a link: its line (with jumps over earlier lines when CanShowJumps), arrows and text</summary>
-		private void DrawLink(Graphics g, Link link, PointF[] pts, List<PointF[]> earlierLines)
+		private void DrawLink(Canvas g, Link link, PointF[] pts, List<PointF[]> earlierLines)
 		{
 			using (Pen pen = ItemPen(link))
 			using (Brush fill = new SolidBrush(link.FillColor))
@@ -375,7 +375,7 @@ namespace Norritia.Flow
 		/// Gets the box of a link's text, centred on the middle of its line, and the angle it is
 		/// turned by: along the line there when IsOrientedText (never upside down), else 0
 		/// </summary>
-		private static RectangleF LinkTextRect(Graphics g, Link link, Font font, PointF[] pts, out float angle)
+		private static RectangleF LinkTextRect(Canvas g, Link link, Font font, PointF[] pts, out float angle)
 		{
 			PointF a, b;
 			PointF mid = PointAt(pts, 0.5f, out a, out b);
@@ -391,7 +391,7 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>The box a link's drawing may cover: its line, arrows and text</summary>
-		private RectangleF LinkDrawBounds(Graphics g, Link link, PointF[] pts)
+		private RectangleF LinkDrawBounds(Canvas g, Link link, PointF[] pts)
 		{
 			RectangleF r = Inflate(GetItemBounds(link), LinkMargin + link.Thickness + link.JumpSize);
 			if (!string.IsNullOrEmpty(link.Text))
@@ -407,7 +407,7 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>Draws an end arrow, its tip on the end of the line, turned along the last arrow length of the line</summary>
-		private static void DrawArrow(Graphics g, GraphicsPath arrow, PointF tip, PointF[] pts, float total, bool atOrg, Pen pen, Brush fill)
+		private static void DrawArrow(Canvas g, GraphicsPath arrow, PointF tip, PointF[] pts, float total, bool atOrg, Pen pen, Brush fill)
 		{
 			arrow = arrow ?? DefaultArrow;
 			float length = Math.Max(1, -arrow.GetBounds().Left);
@@ -432,7 +432,7 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>Draws an arrow path transformed: closed figures filled, every figure stroked</summary>
-		private static void DrawArrowPath(Graphics g, GraphicsPath arrow, Matrix m, Pen pen, Brush fill)
+		private static void DrawArrowPath(Canvas g, GraphicsPath arrow, Matrix m, Pen pen, Brush fill)
 		{
 			GraphicsPath path = (GraphicsPath)arrow.Clone();
 			path.Transform(m);

@@ -334,7 +334,12 @@ namespace Norritia.PrnFlow
 					rcM1.Width  *= xDpiPrinter/100;
 					rcM1.Height *= yDpiPrinter/100;
 
-					grfx.DrawImage(this.metafile, rcM, rcM1, GraphicsUnit.Pixel);
+					// libgdiplus cannot draw part of a metafile, so the whole of it is drawn clipped
+					// to the margins, scaled and shifted so that rcM1 falls on rcM.
+					float xScale = rcM.Width/rcM1.Width, yScale = rcM.Height/rcM1.Height;
+					grfx.SetClip(rcM);
+					grfx.DrawImage(this.metafile, rcM.X - rcM1.X*xScale, rcM.Y - rcM1.Y*yScale, this.metafile.Width*xScale, this.metafile.Height*yScale);
+					grfx.ResetClip();
 					Rectangle rci = Rectangle.Round(rcM); rci.Inflate(1,1); // in case the perimeter coincides with cut
 					// draw a rectangle around the flow on the page
 					Pen penDash = new Pen(Color.Black);
@@ -404,7 +409,7 @@ namespace Norritia.PrnFlow
 			int nMetaFileHeight=(int)(metafile.Height*100/yDpiPrinter);
 
 			Margins margins = this.setdlg.PageSettings.Margins;
-			Rectangle rectPage = this.setdlg.PageSettings.Bounds;
+			Rectangle rectPage = this.PageBounds();
 
 			int nW = rectPage.Width - margins.Left - margins.Right;
 			int nH = rectPage.Height - margins.Top- margins.Bottom;
@@ -443,7 +448,7 @@ namespace Norritia.PrnFlow
 			// rectPage.Width is measured in hundredths of an inch 
 			// the following converts it (and the height) into pixels
 			Margins margins = this.setdlg.PageSettings.Margins;
-			Rectangle rectPage = this.setdlg.PageSettings.Bounds;
+			Rectangle rectPage = this.PageBounds();
 
 			float szWidth = (rectPage.Width - margins.Left - margins.Right);
 			float szHeight = (rectPage.Height - margins.Top- margins.Bottom);
@@ -454,6 +459,17 @@ namespace Norritia.PrnFlow
 			szHeight *= yDpiPrinter/100;
 
 			return new SizeF(szWidth,szHeight);
+		}
+
+		/// <summary>
+		/// The whole page in hundredths of an inch, turned when Landscape, as Windows gives
+		/// PageSettings.Bounds; Mono's leaves the margins out
+		/// </summary>
+		private Rectangle PageBounds()
+		{
+			PageSettings page = this.setdlg.PageSettings;
+			PaperSize paper = page.PaperSize;
+			return page.Landscape ? new Rectangle(0, 0, paper.Height, paper.Width) : new Rectangle(0, 0, paper.Width, paper.Height);
 		}
 
 		/// <summary>
