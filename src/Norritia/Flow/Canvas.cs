@@ -172,6 +172,11 @@ namespace Norritia.Flow
 
 		internal void DrawLines(Pen pen, PointF[] points)
 		{
+			if (fills == null)
+			{
+				Graphics.DrawLines(pen, points);
+				return;
+			}
 			using (GraphicsPath path = new GraphicsPath())
 			{
 				path.AddLines(points);
@@ -181,12 +186,10 @@ namespace Norritia.Flow
 
 		internal void DrawLine(Pen pen, float x1, float y1, float x2, float y2)
 		{
-			if (fills == null)
-				Graphics.DrawLine(pen, x1, y1, x2, y2);
-			else
-				DrawLines(pen, new[] { new PointF(x1, y1), new PointF(x2, y2) });
+			DrawLines(pen, new[] { new PointF(x1, y1), new PointF(x2, y2) });
 		}
 
+		/// <summary>Fills rectangles with a SolidBrush</summary>
 		internal void FillRectangles(Brush brush, RectangleF[] rects)
 		{
 			if (fills == null)
@@ -194,20 +197,15 @@ namespace Norritia.Flow
 				Graphics.FillRectangles(brush, rects);
 				return;
 			}
-			using (GraphicsPath path = new GraphicsPath(FillMode.Winding))
-			{
-				path.AddRectangles(rects);
-				FillPath(brush, path);
-			}
+			List<PointF[]> polygons = new List<PointF[]>();
+			foreach (RectangleF r in rects)
+				polygons.Add(new[] { r.Location, new PointF(r.Right, r.Top), new PointF(r.Right, r.Bottom), new PointF(r.Left, r.Bottom) });
+			Add(((SolidBrush)brush).Color, true, Transformed(polygons, null));
 		}
 
 		internal void FillRectangle(Brush brush, RectangleF rect)
 		{
-			using (GraphicsPath path = new GraphicsPath())
-			{
-				path.AddRectangle(rect);
-				FillPath(brush, path);
-			}
+			FillRectangles(brush, new[] { rect });
 		}
 
 		/// <summary>Draws text; a recording takes the outlines of the glyphs of a font sized in World units</summary>
