@@ -173,8 +173,11 @@ namespace Norritia.PrnFlow
 				this.yOffsetPrint = 0.0f;
 			}
 			// In fit-to-page mode no state is set here because OnPrintPage always draws a single
-			// page.
+			// page. Mono's preview leaves its own print controller on the document, which would
+			// send later print jobs to a preview, so the document gets its own back.
+			PrintController controller = this.prndoc.PrintController;
 			this.predlg.ShowDialog();
+			this.prndoc.PrintController = controller;
 		}
 
 		/// <summary>
@@ -188,8 +191,8 @@ namespace Norritia.PrnFlow
 			Margins oldMargins = this.setdlg.PageSettings.Margins;
 
 			// For Metric users, convert Display units (hundredths of an inch) to 
-			//   Printer Units (tenths of millimeters)
-			if (PrnFlow.IsMetric())
+			//   Printer Units (tenths of millimeters); Mono's dialog converts them itself
+			if (PrnFlow.IsMetric() && Type.GetType("Mono.Runtime") == null)
 				this.setdlg.PageSettings.Margins = PrinterUnitConvert.Convert(
 					this.setdlg.PageSettings.Margins,
 					PrinterUnit.Display,
@@ -284,7 +287,7 @@ namespace Norritia.PrnFlow
 				// Page the following since it might not contain a corect
 				// margins bounds; MarginBounds doesn't always have a left>0
 
-				if (grfx.VisibleClipBounds.X < 0)
+				if (grfx.VisibleClipBounds.X < 0 || grfx.VisibleClipBounds.IsEmpty) // empty on Mono's printer
 					rcM = (RectangleF) ppea.MarginBounds;
 				else
 					rcM = new RectangleF(
@@ -318,7 +321,7 @@ namespace Norritia.PrnFlow
 					// Page the following since it might not contain a corect
 					// margins bounds; MarginBounds doesn't always have a left>0
 
-					if (grfx.VisibleClipBounds.X < 0)
+					if (grfx.VisibleClipBounds.X < 0 || grfx.VisibleClipBounds.IsEmpty) // empty on Mono's printer
 						rcM = (RectangleF) ppea.MarginBounds;
 					else
 						rcM = new RectangleF(
@@ -337,9 +340,7 @@ namespace Norritia.PrnFlow
 					// libgdiplus cannot draw part of a metafile, so the whole of it is drawn clipped
 					// to the margins, scaled and shifted so that rcM1 falls on rcM.
 					float xScale = rcM.Width/rcM1.Width, yScale = rcM.Height/rcM1.Height;
-					grfx.SetClip(rcM);
-					grfx.DrawImage(this.metafile, rcM.X - rcM1.X*xScale, rcM.Y - rcM1.Y*yScale, this.metafile.Width*xScale, this.metafile.Height*yScale);
-					grfx.ResetClip();
+					PrnFlow.DrawMetafile(grfx, this.metafile, new RectangleF(rcM.X - rcM1.X*xScale, rcM.Y - rcM1.Y*yScale, this.metafile.Width*xScale, this.metafile.Height*yScale), rcM);
 					Rectangle rci = Rectangle.Round(rcM); rci.Inflate(1,1); // in case the perimeter coincides with cut
 					// draw a rectangle around the flow on the page
 					Pen penDash = new Pen(Color.Black);
@@ -350,7 +351,10 @@ namespace Norritia.PrnFlow
 					strfmt.Alignment = StringAlignment.Center;
 					String str="- page "+this.pageNumber+" -";
 					Font fontArial = new Font("Times New Roman",12);
-					grfx.DrawString(str, fontArial, Brushes.Black, rci.Left+rci.Width/2, rci.Bottom+4, strfmt);
+					System.Drawing.Drawing2D.GraphicsState state = grfx.Save();
+					float k = PrnFlow.ToPoints(grfx);
+					grfx.DrawString(str, fontArial, Brushes.Black, (rci.Left+rci.Width/2)*k, (rci.Bottom+4)*k, strfmt);
+					grfx.Restore(state);
 				}
 
 				this.pageNumber++;
@@ -489,7 +493,33 @@ namespace Norritia.PrnFlow
 			size.Height *= fltScale;
 
 			// Display the image on the PDC
-			grfx.DrawImage(metafile, rc.X + (rc.Width - size.Width)/2, rc.Y + (rc.Height - size.Height)/2, size.Width, size.Height);
+			PrnFlow.DrawMetafile(grfx, metafile, new RectangleF(rc.X + (rc.Width - size.Width)/2, rc.Y + (rc.Height - size.Height)/2, size.Width, size.Height), rc);
+		}
+
+		/// <summary>
+		/// Draws a metafile into a rectangle, clipped to another, both in hundredths of an inch
+		/// (the page unit of printing)
+		/// </summary>
+		private static void DrawMetafile(Graphics grfx, Metafile metafile, RectangleF rect, RectangleF clip)
+		{
+			System.Drawing.Drawing2D.GraphicsState state = grfx.Save();
+			float k = PrnFlow.ToPoints(grfx);
+			grfx.SetClip(new RectangleF(clip.X*k, clip.Y*k, clip.Width*k, clip.Height*k));
+			grfx.DrawImage(metafile, rect.X*k, rect.Y*k, rect.Width*k, rect.Height*k);
+			grfx.Restore(state);
+		}
+
+		/// <summary>
+		/// On a printer's page of libgdiplus (known by its empty visible bounds) text and
+		/// metafiles land right only in points: there this sets the page unit to points and
+		/// returns the points in a hundredth of an inch; elsewhere it returns 1
+		/// </summary>
+		private static float ToPoints(Graphics grfx)
+		{
+			if (!grfx.VisibleClipBounds.IsEmpty)
+				return 1;
+			grfx.PageUnit = GraphicsUnit.Point;
+			return 0.72f;
 		}
 
 		/// <summary>
