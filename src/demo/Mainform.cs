@@ -888,6 +888,10 @@ public class Mainform : System.Windows.Forms.Form
           case global::Norritia.Flow.Action.cmPaste:                return "paste";
           case global::Norritia.Flow.Action.cmZOrderSendToBack:     return "ZOrder Back";
           case global::Norritia.Flow.Action.cmZOrderBringToFront:   return "ZOrder Front";
+          case global::Norritia.Flow.Action.cmCreateCaption:        return "caption creation";
+          case global::Norritia.Flow.Action.cmMove:                 return "move";
+          case global::Norritia.Flow.Action.cmResize:               return "resize";
+          case global::Norritia.Flow.Action.cmModify:               return "change";
           default                         : return "" ;
        }
     }

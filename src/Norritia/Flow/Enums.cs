@@ -5,7 +5,7 @@ namespace Norritia.Flow
 	/// </summary>
 	public enum MouseAction
 	{
-		/// <summary>Selects, moves and resizes items; a drag from a node draws a link</summary>
+		/// <summary>Selects, moves and resizes items, stretches and reconnects links</summary>
 		maSelect,
 		/// <summary>Scrolls the view</summary>
 		maPan,
