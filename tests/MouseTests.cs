@@ -143,7 +143,7 @@ namespace Tests
 
 			c.IsInLinkable = true;
 			c.Pins = new System.Collections.Generic.List<PointF> { new PointF(50, 0), new PointF(50, 100) };
-			flow.Drag(120, 120, 200, 200, 318, 338);
+			flow.Drag(120, 120, 200, 200, 318, 343);
 			Assert.Equal(1, added);
 			Link link = flow.Items.OfType<Link>().Last();
 			Assert.Same(c, link.Dst);

@@ -41,6 +41,8 @@ namespace Norritia.Flow
 		private List<BoxItem> movedBoxes;
 		private List<Link> movedLinks;
 		private ToolTip toolTip;
+		/// <summary>Shows the tooltip when the mouse has rested on an item</summary>
+		private Timer tipTimer;
 		private Item tipItem;
 		private InPlaceEditor editor;
 
@@ -53,6 +55,7 @@ namespace Norritia.Flow
 			if (e.Button != MouseButtons.Left || e.Clicks > 1)
 				return;
 			Focus();
+			HideTooltip(null);
 			downClient = e.Location;
 			downPt = curPt = PointToAddFlow(e.Location);
 			dragged = leftOrigin = false;
@@ -85,7 +88,8 @@ namespace Norritia.Flow
 				AutoScrollPosition = new Point(-AutoScrollPosition.X + dx, -AutoScrollPosition.Y + dy);
 			}
 			curPt = PointToAddFlow(e.Location);
-			if (drag == MouseDrag.NewLink && NodeAt(curPt) != dragItem)
+			int pin;
+			if (drag == MouseDrag.NewLink && LinkTarget(curPt, out pin) != dragItem)
 				leftOrigin = true;
 			Invalidate();
 		}
@@ -108,6 +112,13 @@ namespace Norritia.Flow
 				}
 			}
 			base.OnMouseUp(e);
+		}
+
+		/// <summary>Hides the tooltip</summary>
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			HideTooltip(null);
 		}
 
 		/// <summary>F2 edits the text of the selected item; Escape abandons the gesture</summary>
@@ -141,7 +152,8 @@ namespace Norritia.Flow
 					return MouseDrag.Resize;
 				return dragIndex == 0 || dragIndex == handleLink.Points.Count - 1 ? MouseDrag.LinkEnd : MouseDrag.LinkPoint;
 			}
-			Node node = NodeAt(downPt);
+			int pin;
+			Node node = LinkTarget(downPt, out pin);
 			if (MouseAction == MouseAction.maNode && node != null && node.IsOutLinkable)
 			{
 				dragItem = node;
@@ -227,12 +239,34 @@ namespace Norritia.Flow
 			item = GetItemAt(PointToAddFlow(client));
 			if (item == tipItem)
 				return;
-			tipItem = item;
-			string text = item == null ? null : item.Tooltip;
-			if (toolTip == null && !string.IsNullOrEmpty(text))
+			HideTooltip(item);
+			if (item == null || string.IsNullOrEmpty(item.Tooltip))
+				return;
+			if (toolTip == null)
+			{
 				toolTip = new ToolTip();
-			if (toolTip != null)
-				toolTip.SetToolTip(this, text);
+				tipTimer = new Timer();
+				tipTimer.Interval = toolTip.InitialDelay;
+				tipTimer.Tick += (s, e) => ShowTooltip();
+			}
+			tipTimer.Start();
+		}
+
+		private void HideTooltip(Item item)
+		{
+			tipItem = item;
+			if (toolTip == null)
+				return;
+			toolTip.Hide(this);
+			tipTimer.Stop();
+		}
+
+		private void ShowTooltip()
+		{
+			tipTimer.Stop();
+			Point p = PointToClient(MousePosition);
+			if (tipItem != null && tipItem.AddFlow == this && drag == MouseDrag.None && ClientRectangle.Contains(p))
+				toolTip.Show(tipItem.Tooltip, this, p.X, p.Y + Cursor.Size.Height, toolTip.AutoPopDelay);
 		}
 
 		#endregion
@@ -271,10 +305,16 @@ namespace Norritia.Flow
 			return index == 0 || index == count - 1 || (link.IsStretchable && link.LineStyle != LineStyle.Orthogonal && link.LineStyle != LineStyle.VH);
 		}
 
-		/// <summary>The topmost node at a point that the mouse can find</summary>
-		private Node NodeAt(PointF pt)
+		/// <summary>
+		/// The node a link end at a point goes to: the topmost node the mouse finds there, else one
+		/// with a pin near the point; pin is that pin or -1.
+		/// </summary>
+		private Node LinkTarget(PointF pt, out int pin)
 		{
-			return (Node)items.LastOrDefault(i => i is Node && i.IsHitTestVisible && HitTest(i, pt));
+			Node node = (Node)(items.LastOrDefault(i => i is Node && i.IsHitTestVisible && HitTest(i, pt))
+				?? items.LastOrDefault(i => i is Node && i.IsHitTestVisible && NearestPin((Node)i, pt) >= 0));
+			pin = node == null ? -1 : NearestPin(node, pt);
+			return node;
 		}
 
 		/// <summary>
@@ -433,14 +473,14 @@ namespace Norritia.Flow
 
 		/// <summary>
 		/// Collects what a drag of the selection moves: the selected nodes and free captions that can
-		/// move, and the selected links and the links between two moved nodes (their inner points).
-		/// Captions that follow a moved owner are left to follow it.
+		/// move, and the links between two moved nodes (their inner points). Captions that follow a
+		/// moved owner are left to follow it.
 		/// </summary>
 		private void CollectMoved()
 		{
 			HashSet<Item> nodes = new HashSet<Item>(selectedItems.OfType<Node>().Where(n => n.IsXMoveable || n.IsYMoveable));
 			movedBoxes = nodes.Cast<BoxItem>().ToList();
-			movedLinks = items.OfType<Link>().Where(l => l.isSelected || (nodes.Contains(l.Org) && nodes.Contains(l.Dst))).ToList();
+			movedLinks = items.OfType<Link>().Where(l => nodes.Contains(l.Org) && nodes.Contains(l.Dst)).ToList();
 			movedBoxes.AddRange(selectedItems.OfType<Caption>().Where(c => (c.IsXMoveable || c.IsYMoveable)
 				&& !(c.Owner is Node && (c.Dock != DockStyle.None || nodes.Contains(c.Owner))) && !movedLinks.Contains(c.Owner as Link)));
 		}
@@ -566,9 +606,9 @@ namespace Norritia.Flow
 			Link link = (Link)dragItem;
 			bool isOrg = dragIndex == 0;
 			bool adjust = isOrg ? link.IsAdjustOrg : link.IsAdjustDst;
-			Node node = NodeAt(curPt);
+			int pin;
+			Node node = LinkTarget(curPt, out pin);
 			Node old = isOrg ? link.Org : link.Dst;
-			int pin = node == null ? -1 : NearestPin(node, curPt);
 			PointF p = SnapPoint(curPt);
 			if (node == null || (node == old && pin == (isOrg ? link.pinOrg : link.pinDst)))
 			{
@@ -615,10 +655,11 @@ namespace Norritia.Flow
 		private void AddDrawnLink()
 		{
 			Node org = (Node)dragItem;
-			Node dst = NodeAt(curPt);
+			int pin;
+			Node dst = LinkTarget(curPt, out pin);
 			if (dst == null || (dst == org && !leftOrigin) || !IsLinkAllowed(org, dst, null))
 				return;
-			Link link = new Link(org, dst, NearestPin(org, downPt), NearestPin(dst, curPt), linkModel.Text, this);
+			Link link = new Link(org, dst, NearestPin(org, downPt), pin, linkModel.Text, this);
 			ChangeSelection(() => Step(Action.cmCreateLink, () => AddAndSelect(link)));
 			FireAfterAddLink(link);
 		}
