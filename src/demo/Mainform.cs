@@ -221,7 +221,9 @@ public class Mainform : System.Windows.Forms.Form
 		 ItemList.MenuItems[4].Enabled = AreSelItems;
          // Paste is enabled only when the clipboard holds the custom format written by Copy. The
          // format name must match in Copy, Paste and here.
-         ItemList.MenuItems[5].Enabled = System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent("AddFlow.XMLFormat");
+         // Mono answers null while the clipboard is empty.
+         IDataObject clip = System.Windows.Forms.Clipboard.GetDataObject();
+         ItemList.MenuItems[5].Enabled = clip != null && clip.GetDataPresent("AddFlow.XMLFormat");
  		 ItemList.MenuItems[6].Enabled = AreSelItems;
 		
 		 ItemList.MenuItems[8].Enabled = AreItems;
@@ -259,7 +261,7 @@ public class Mainform : System.Windows.Forms.Form
     private void MenuItemEditPaste_Click(object sender, System.EventArgs e)
     {
         IDataObject dao = Clipboard.GetDataObject();
-        if (dao.GetDataPresent("AddFlow.XMLFormat") )
+        if (dao != null && dao.GetDataPresent("AddFlow.XMLFormat") )
         {
           // The offset loop below shifts every selected item, so the selection is emptied before
           // the paste.

@@ -599,7 +599,8 @@ namespace Norritia.Flow
 
 		/// <summary>
 		/// Drops a dragged link end: on another node (or another pin) it changes the origin or
-		/// destination when the rules allow it; elsewhere an adjusted end just moves.
+		/// destination when the rules allow it, and an orthogonal link is routed anew; elsewhere an
+		/// adjusted end just moves.
 		/// </summary>
 		private void Reconnect()
 		{
@@ -620,6 +621,9 @@ namespace Norritia.Flow
 				return;
 			Step(isOrg ? Action.cmOrgLink : Action.cmDestLink, () =>
 			{
+				// Undone last, this puts back the points exactly as they were
+				PointF[] before = link.Points.Raw.ToArray();
+				Record(new PointsTask(link, before, before));
 				if (isOrg)
 					link.Org = node;
 				else
@@ -627,6 +631,8 @@ namespace Norritia.Flow
 				Record(new PinTask(link, isOrg, pin));
 				if (adjust)
 					link.SetPoint(p, isOrg ? 0 : link.Points.Count - 1);
+				if (link.LineStyle == LineStyle.Orthogonal)
+					link.ResetPoints();
 			});
 		}
 
