@@ -98,9 +98,9 @@ namespace Norritia.Flow
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			MouseDrag kind = drag;
-			drag = MouseDrag.None;
-			if (kind != MouseDrag.None)
+			if (kind != MouseDrag.None && e.Button == MouseButtons.Left)
 			{
+				drag = MouseDrag.None;
 				curPt = PointToAddFlow(e.Location);
 				try
 				{
@@ -112,6 +112,17 @@ namespace Norritia.Flow
 				}
 			}
 			base.OnMouseUp(e);
+		}
+
+		/// <summary>Frees the tooltip</summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && toolTip != null)
+			{
+				toolTip.Dispose();
+				tipTimer.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 
 		/// <summary>Hides the tooltip</summary>
@@ -153,8 +164,8 @@ namespace Norritia.Flow
 				return dragIndex == 0 || dragIndex == handleLink.Points.Count - 1 ? MouseDrag.LinkEnd : MouseDrag.LinkPoint;
 			}
 			int pin;
-			Node node = LinkTarget(downPt, out pin);
-			if (MouseAction == MouseAction.maNode && node != null && node.IsOutLinkable)
+			Node node = MouseAction == MouseAction.maNode ? LinkTarget(downPt, out pin) : null;
+			if (node != null && node.IsOutLinkable)
 			{
 				dragItem = node;
 				return MouseDrag.NewLink;
@@ -380,9 +391,10 @@ namespace Norritia.Flow
 		/// <summary>Selects only the given items, without event</summary>
 		private void SelectOnly(ICollection<Item> list)
 		{
+			HashSet<Item> keep = new HashSet<Item>(list);
 			foreach (Item item in selectedItems.ToArray())
 			{
-				if (!list.Contains(item))
+				if (!keep.Contains(item))
 					SetSelected(item, false);
 			}
 			foreach (Item item in list)
