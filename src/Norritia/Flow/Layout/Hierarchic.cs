@@ -235,10 +235,9 @@ namespace Norritia.Flow.Layout
 		/// <summary>Swaps neighbours in a layer while that removes crossings</summary>
 		private static void Transpose(List<List<int>> layers, List<List<int>> above, List<List<int>> below, int[] pos)
 		{
-			Func<int, int, int> crossings = (v, w) =>
-				above[v].Sum(a => above[w].Count(b => pos[a] > pos[b])) + below[v].Sum(a => below[w].Count(b => pos[a] > pos[b]));
+			Func<int, int, int> crossings = (v, w) => CountInversions(above[v], above[w], pos) + CountInversions(below[v], below[w], pos);
 			bool improved = true;
-			for (int round = 0; round < 20 && improved; round++)
+			for (int round = 0; round < 4 && improved; round++)
 			{
 				improved = false;
 				foreach (List<int> layer in layers)
@@ -259,19 +258,45 @@ namespace Norritia.Flow.Layout
 			}
 		}
 
-		/// <summary>Counts the pairs of links that cross between neighbouring layers</summary>
+		/// <summary>Counts the pairs of a neighbour of v and a neighbour of w where w's comes first</summary>
+		private static int CountInversions(List<int> ofV, List<int> ofW, int[] pos)
+		{
+			int count = 0;
+			foreach (int a in ofV)
+			{
+				foreach (int b in ofW)
+				{
+					if (pos[a] > pos[b])
+						count++;
+				}
+			}
+			return count;
+		}
+
+		/// <summary>
+		/// Counts the pairs of links that cross between neighbouring layers: the links of a layer
+		/// sorted by their upper then lower end, a link crosses each earlier one whose lower end
+		/// is farther (counted with a binary indexed tree)
+		/// </summary>
 		private static int CountCrossings(List<List<int>> layers, List<List<int>> below, int[] pos)
 		{
 			int count = 0;
-			foreach (List<int> layer in layers)
+			for (int l = 0; l + 1 < layers.Count; l++)
 			{
-				List<Point> segments = layer.SelectMany(u => below[u].Select(v => new Point(pos[u], pos[v]))).ToList();
-				for (int i = 0; i < segments.Count; i++)
+				int width = layers[l + 1].Count;
+				int[] tree = new int[width + 1];
+				int inserted = 0;
+				foreach (int u in layers[l])
 				{
-					for (int j = i + 1; j < segments.Count; j++)
+					foreach (int lower in below[u].Select(v => pos[v]).OrderBy(p => p))
 					{
-						if ((segments[i].X - segments[j].X) * (segments[i].Y - segments[j].Y) < 0)
-							count++;
+						int notAfter = 0;
+						for (int i = lower + 1; i > 0; i -= i & -i)
+							notAfter += tree[i];
+						count += inserted - notAfter;
+						for (int i = lower + 1; i <= width; i += i & -i)
+							tree[i]++;
+						inserted++;
 					}
 				}
 			}
