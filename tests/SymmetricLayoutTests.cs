@@ -52,6 +52,21 @@ public class SymmetricLayoutTests
 		Assert.Equal(one.Items.OfType<Node>().Select(n => n.Location), two.Items.OfType<Node>().Select(n => n.Location));
 	}
 
+	[Fact]
+	public void AnimatedRunEndsAsThePlainOneAndUndoesAtOnce()
+	{
+		AddFlow plain = LayoutDiagram.Make("abcd", "ab", "bc", "cd", "da", "ac");
+		AddFlow animated = LayoutDiagram.Make("abcd", "ab", "bc", "cd", "da", "ac");
+		PointF[] before = animated.Items.OfType<Node>().Select(n => n.Location).ToArray();
+		LayoutFlow.SymmetricLayout(plain, 50, new SizeF(0, 0), true, true, true, false);
+		animated.TaskManager.BeginAction(1002);
+		LayoutFlow.SymmetricLayout(animated, 50, new SizeF(0, 0), true, true, true, true);
+		animated.TaskManager.EndAction();
+		Assert.Equal(plain.Items.OfType<Node>().Select(n => n.Location), animated.Items.OfType<Node>().Select(n => n.Location));
+		animated.TaskManager.Undo();
+		Assert.Equal(before, animated.Items.OfType<Node>().Select(n => n.Location));
+	}
+
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
