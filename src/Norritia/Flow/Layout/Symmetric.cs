@@ -56,7 +56,7 @@ namespace Norritia.Flow.Layout
 					for (int i = 0; i < n; i++)
 						g.Nodes[i].SetBounds(new RectangleF(Corner(g.Nodes[i], p[i] + shift), g.Nodes[i].Size));
 					addflow.Refresh();
-					Thread.Sleep(10);
+					Thread.Sleep(25);
 				}
 				if (moved < vertexDistance / 1000)
 					break;
