@@ -49,22 +49,28 @@ namespace Norritia.Flow.Layout
 		{
 			// costs of a route, in lattice steps
 			private const int Bend = 4, Cross = 8, Touch = 60, Overlap = 300, SharedSide = 60, Blocked = 2000;
+			// cost of two links leaving a node less than a right angle apart, in grid steps
+			private const double Side = 4, Crossing = 10;
 			// free lattice lines around the nodes
 			private const int Border = 3;
 			private static readonly int[] DX = { 1, 0, -1, 0 }, DY = { 0, 1, 0, -1 };
+			// the orders of the four sides
+			private static readonly int[][] Orders = Enumerable.Range(0, 256).Select(n => new[] { n & 3, n >> 2 & 3, n >> 4 & 3, n >> 6 }).Where(o => o.Distinct().Count() == 4).ToArray();
 			private readonly int count;
-			private readonly int[] org, dst, col, row;
+			private readonly int[] org, dst;
 			private readonly List<int>[] adj;
-			private readonly List<int>[] routes;
-			private readonly int width, height;
+			// grid point of each node, in grid steps two cells apart
+			private int[] col, row;
+			private List<int>[] routes;
+			private int width, height;
 			// node whose box covers a lattice point, or -1
-			private readonly int[] inside;
+			private int[] inside;
 			// per lattice point: routes going straight across horizontally, vertically, or turning
-			private readonly int[] hPass, vPass, turns;
+			private int[] hPass, vPass, turns;
 			// per lattice point: routes on the segment to its right, to below it
-			private readonly int[] hEdge, vEdge;
+			private int[] hEdge, vEdge;
 			// per node and direction (right, down, left, up): routes leaving or entering that side
-			private readonly int[] sides;
+			private int[] sides;
 
 			internal GridRouter(List<Node> nodes, List<Link> links, float ratio)
 			{
@@ -84,9 +90,33 @@ namespace Norritia.Flow.Layout
 					adj[dst[i]].Add(org[i]);
 					hasIn[dst[i]] = true;
 				}
-				col = new int[count];
-				row = new int[count];
-				Place(hasIn);
+				// the placement (of a few tries) whose routes cost least
+				int least = int.MaxValue;
+				int[] bestCol = null, bestRow = null;
+				List<int>[] bestRoutes = null;
+				int bestWidth = 0;
+				for (int seed = 1; seed <= 3; seed++)
+				{
+					Place(hasIn, seed);
+					int total = RouteAll(ratio);
+					if (total < least)
+					{
+						least = total;
+						bestCol = col;
+						bestRow = row;
+						bestRoutes = routes;
+						bestWidth = width;
+					}
+				}
+				col = bestCol;
+				row = bestRow;
+				routes = bestRoutes;
+				width = bestWidth;
+			}
+
+			/// <summary>Routes every link, then each again among all the others; gives the cost of all routes</summary>
+			private int RouteAll(float ratio)
+			{
 				width = 4 * col.Max() + 2 * Border + 1;
 				height = 4 * row.Max() + 2 * Border + 1;
 				int size = width * height;
@@ -108,16 +138,17 @@ namespace Norritia.Flow.Layout
 				vEdge = new int[size];
 				sides = new int[count * 4];
 				routes = new List<int>[org.Length];
+				var costs = new int[org.Length];
 				List<int> order = Enumerable.Range(0, org.Length).OrderBy(i => Math.Abs(col[org[i]] - col[dst[i]]) + Math.Abs(row[org[i]] - row[dst[i]])).ToList();
-				// route every link, then route each again among all the others
 				for (int pass = 0; pass < 3; pass++)
 					foreach (int i in order)
 					{
 						if (routes[i] != null)
 							Mark(i, -1);
-						routes[i] = Find(org[i], dst[i]);
+						routes[i] = Find(org[i], dst[i], out costs[i]);
 						Mark(i, 1);
 					}
+				return costs.Sum();
 			}
 
 			/// <summary>The lattice point of the centre of a node</summary>
@@ -138,12 +169,18 @@ namespace Norritia.Flow.Layout
 			}
 
 			/// <summary>
-			/// Gives each connected part rows by breadth-first distance from its sources and columns
-			/// from its neighbours; the parts go side by side.
+			/// Places each connected part on the grid and puts the parts side by side: rows by
+			/// breadth-first distance from the sources to start, then distances that match the
+			/// link distances (stress majorization), then the nearest free grid points, then moves
+			/// and swaps that shorten the links and remove crossings (simulated annealing).
 			/// </summary>
-			private void Place(bool[] hasIn)
+			private void Place(bool[] hasIn, int seed)
 			{
+				col = new int[count];
+				row = new int[count];
 				var seen = new bool[count];
+				var x = new double[count];
+				var y = new double[count];
 				int offset = 0;
 				for (int first = 0; first < count; first++)
 				{
@@ -159,107 +196,234 @@ namespace Norritia.Flow.Layout
 						}
 					List<int> order = part.Where(v => !hasIn[v]).DefaultIfEmpty(first).ToList();
 					foreach (int v in part)
-						row[v] = order.Contains(v) ? 0 : -1;
+						y[v] = order.Contains(v) ? 0 : -1;
 					for (int i = 0; i < order.Count; i++)
-						foreach (int w in adj[order[i]].Where(w => row[w] < 0))
+						foreach (int w in adj[order[i]].Where(w => y[w] < 0))
 						{
-							row[w] = row[order[i]] + 1;
+							y[w] = y[order[i]] + 1;
 							order.Add(w);
 						}
-					Arrange(order.GroupBy(v => row[v]).Select(g => g.ToList()).ToList(), part);
-					int min = part.Min(v => col[v]);
+					foreach (IGrouping<double, int> r in order.GroupBy(v => y[v]))
+					{
+						int i = 0;
+						foreach (int v in r)
+							x[v] = i++ - r.Count() / 2.0;
+					}
+					List<int> links = Enumerable.Range(0, org.Length).Where(i => org[i] != dst[i] && part.Contains(org[i])).ToList();
+					Spread(part, links, x, y);
+					Anneal(part, links, x, y, seed);
+					int minX = (int)part.Min(v => x[v]), minY = (int)part.Min(v => y[v]);
 					foreach (int v in part)
-						col[v] += offset - min;
+					{
+						col[v] = (int)x[v] - minX + offset;
+						row[v] = (int)y[v] - minY;
+					}
 					offset = part.Max(v => col[v]) + 2;
 				}
 			}
 
 			/// <summary>
-			/// Orders the rows and sets the columns by moving each node toward the mean column of
-			/// its neighbours, row after row down and up; keeps the columns that score best.
+			/// Moves each node to where its distances to the others best match their distances
+			/// in links (stress majorization), scales the drawing to about one grid step per link
+			/// and puts each node on the nearest free grid point
 			/// </summary>
-			private void Arrange(List<List<int>> rows, List<int> part)
+			private void Spread(List<int> part, List<int> links, double[] x, double[] y)
 			{
-				var x = new double[count];
-				foreach (List<int> r in rows)
-					for (int i = 0; i < r.Count; i++)
-						x[r[i]] = i;
-				var links = Enumerable.Range(0, org.Length).Where(i => part.Contains(org[i])).ToList();
-				double best = double.MaxValue;
-				for (int pass = 0; pass < 24; pass++)
+				var dist = new Dictionary<int, int[]>();
+				foreach (int v in part)
 				{
-					for (int k = 0; k < rows.Count; k++)
-					{
-						List<int> r = rows[pass % 2 == 0 ? k : rows.Count - 1 - k];
-						var want = r.ToDictionary(v => v, v => adj[v].Count == 0 ? x[v] : adj[v].Average(w => x[w]));
-						r.Sort((a, b) => want[a] != want[b] ? want[a].CompareTo(want[b]) : x[a].CompareTo(x[b]));
-						// the closest increasing integer columns (pool adjacent violators on want - index)
-						var blocks = new List<double[]>();
-						for (int i = 0; i < r.Count; i++)
+					var d = Enumerable.Repeat(-1, count).ToArray();
+					var queue = new List<int> { v };
+					d[v] = 0;
+					for (int i = 0; i < queue.Count; i++)
+						foreach (int w in adj[queue[i]].Where(w => d[w] < 0))
 						{
-							blocks.Add(new[] { want[r[i]] - i, 1 });
-							while (blocks.Count > 1 && blocks[blocks.Count - 2][0] / blocks[blocks.Count - 2][1] > blocks[blocks.Count - 1][0] / blocks[blocks.Count - 1][1])
-							{
-								blocks[blocks.Count - 2][0] += blocks[blocks.Count - 1][0];
-								blocks[blocks.Count - 2][1] += blocks[blocks.Count - 1][1];
-								blocks.RemoveAt(blocks.Count - 1);
-							}
+							d[w] = d[queue[i]] + 1;
+							queue.Add(w);
 						}
-						int j = 0;
-						foreach (double[] b in blocks)
-							for (int n = 0; n < b[1]; n++, j++)
-								x[r[j]] = Math.Floor(b[0] / b[1] + 0.5) + j;
-					}
-					double score = Score(links, x);
-					if (score < best)
+					dist[v] = d;
+				}
+				for (int step = 0; step < 300; step++)
+					foreach (int v in part)
 					{
-						best = score;
-						foreach (int v in part)
-							col[v] = (int)x[v];
+						double sx = 0, sy = 0, sw = 0;
+						foreach (int u in part)
+						{
+							double ex = x[v] - x[u], ey = y[v] - y[u], e = Math.Max(Math.Sqrt(ex * ex + ey * ey), 1e-6), d = dist[v][u], w = u == v ? 0 : 1 / (d * d);
+							sx += w * (x[u] + d * ex / e);
+							sy += w * (y[u] + d * ey / e);
+							sw += w;
+						}
+						if (sw > 0)
+						{
+							x[v] = sx / sw;
+							y[v] = sy / sw;
+						}
 					}
+				double scale = links.Count == 0 ? 1 : 1.2 / links.Average(i => Math.Sqrt(Math.Pow(x[dst[i]] - x[org[i]], 2) + Math.Pow(y[dst[i]] - y[org[i]], 2)) + 1e-9);
+				var taken = new HashSet<Point>();
+				foreach (int v in part.OrderBy(v => y[v]).ThenBy(v => x[v]).ToList())
+				{
+					double px = x[v] * scale, py = y[v] * scale;
+					Point? best = null;
+					for (int r = 0; best == null; r++)
+						for (int gy = (int)Math.Round(py) - r; gy <= (int)Math.Round(py) + r; gy++)
+							for (int gx = (int)Math.Round(px) - r; gx <= (int)Math.Round(px) + r; gx++)
+								if (!taken.Contains(new Point(gx, gy)) && (best == null || Math.Pow(gx - px, 2) + Math.Pow(gy - py, 2) < Math.Pow(best.Value.X - px, 2) + Math.Pow(best.Value.Y - py, 2)))
+									best = new Point(gx, gy);
+					taken.Add(best.Value);
+					x[v] = best.Value.X;
+					y[v] = best.Value.Y;
 				}
 			}
 
 			/// <summary>
-			/// The length of the straight links plus a penalty for each pair that meets away from
-			/// their nodes and each node a link runs over
+			/// Moves single nodes to grid points nearby, swapping with the node there, taking the
+			/// moves that lower the cost and, less and less often, some that raise it; keeps the
+			/// cheapest placement seen
 			/// </summary>
-			private double Score(List<int> links, double[] x)
+			private void Anneal(List<int> part, List<int> links, double[] x, double[] y, int seed)
 			{
-				Func<int, PointF> at = v => new PointF((float)x[v], row[v]);
-				double score = 0;
+				var random = new Random(seed);
+				Point[] pos = Enumerable.Range(0, count).Select(v => new Point((int)x[v], (int)y[v])).ToArray(), best = (Point[])pos.Clone();
+				var at = part.ToDictionary(v => pos[v]);
+				var mine = new bool[org.Length];
+				double cost = 0, least = 0;
+				int steps = 400 * part.Count;
+				for (int step = 0; step < steps && part.Count > 1; step++)
+				{
+					double heat = 3 * Math.Pow(0.01, (double)step / steps);
+					int v = part[random.Next(part.Count)], w;
+					Point from = pos[v], to = new Point(from.X + random.Next(-2, 3), from.Y + random.Next(-2, 3));
+					if (to == from)
+						continue;
+					if (!at.TryGetValue(to, out w))
+						w = -1;
+					double before = Cost(v, w, part, links, pos, at, mine);
+					Swap(at, pos, v, w, from, to);
+					double change = Cost(v, w, part, links, pos, at, mine) - before;
+					if (change > 0 && random.NextDouble() >= Math.Exp(-change / heat))
+					{
+						Swap(at, pos, v, w, to, from);
+						continue;
+					}
+					cost += change;
+					if (cost < least - 1e-9)
+					{
+						least = cost;
+						best = (Point[])pos.Clone();
+					}
+				}
+				foreach (int v in part)
+				{
+					x[v] = best[v].X;
+					y[v] = best[v].Y;
+				}
+			}
+
+			/// <summary>Moves node v from grid point a to b, and node w (or none, -1) from b to a</summary>
+			private static void Swap(Dictionary<Point, int> at, Point[] pos, int v, int w, Point a, Point b)
+			{
+				at.Remove(a);
+				at[b] = v;
+				pos[v] = b;
+				if (w >= 0)
+				{
+					at[a] = w;
+					pos[w] = a;
+				}
+			}
+
+			/// <summary>
+			/// The part of the placement's cost that depends on where nodes v and w (or none, -1)
+			/// are: the length of their links, a penalty for each crossing of their links with
+			/// others and each link running over a node where one of them is theirs, and a smaller
+			/// one for each two links leaving a node less than a right angle apart
+			/// </summary>
+			private double Cost(int v, int w, List<int> part, List<int> links, Point[] pos, Dictionary<Point, int> at, bool[] mine)
+			{
+				foreach (int i in links)
+					mine[i] = org[i] == v || dst[i] == v || org[i] == w || dst[i] == w;
+				double cost = 0;
 				foreach (int i in links)
 				{
-					PointF a = at(org[i]), b = at(dst[i]);
-					score += Math.Abs(a.X - b.X) + Math.Abs(a.Y - b.Y);
+					Point a = pos[org[i]], b = pos[dst[i]];
+					foreach (int u in mine[i] ? part : (IEnumerable<int>)Moved(v, w))
+						if (u != org[i] && u != dst[i] && Meet(a, b, pos[u], pos[u]))
+							cost += Crossing;
+					if (!mine[i])
+						continue;
+					cost += Math.Abs(a.X - b.X) + Math.Abs(a.Y - b.Y);
+					if (a.X != b.X && a.Y != b.Y && at.ContainsKey(new Point(a.X, b.Y)) && at.ContainsKey(new Point(b.X, a.Y)))
+						cost += Crossing;
 					foreach (int j in links)
-					{
-						if (j > i && org[j] != org[i] && org[j] != dst[i] && dst[j] != org[i] && dst[j] != dst[i] && Meet(a, b, at(org[j]), at(dst[j])))
-							score += 10;
-					}
-					for (int v = 0; v < count; v++)
-						if (v != org[i] && v != dst[i] && row[v] >= 0 && Geometry.DistanceToSegment(at(v), a, b) < 0.01f)
-							score += 10;
+						if ((j > i || !mine[j]) && org[j] != org[i] && org[j] != dst[i] && dst[j] != org[i] && dst[j] != dst[i] && Meet(a, b, pos[org[j]], pos[dst[j]]))
+							cost += Crossing;
 				}
-				return score;
+				// the moved nodes and their neighbours (some twice: the same before and after)
+				foreach (int m in Moved(v, w))
+				{
+					cost += Side * Bends(m, pos);
+					foreach (int u in adj[m])
+						cost += Side * Bends(u, pos);
+				}
+				return cost;
+			}
+
+			/// <summary>Node v, and w unless it is -1</summary>
+			private static int[] Moved(int v, int w)
+			{
+				return w < 0 ? new[] { v } : new[] { v, w };
+			}
+
+			/// <summary>
+			/// How well the links of node u can leave it on different sides: for the best
+			/// assignment of sides, the sum over its links of 0 when the neighbour lies straight
+			/// out of the side, 1 when it lies ahead of it, 2 when beside, 3 when behind
+			/// </summary>
+			private int Bends(int u, Point[] pos)
+			{
+				var costs = new int[4, 4];
+				int extra = 0;
+				for (int k = 0; k < adj[u].Count; k++)
+				{
+					Point p = pos[adj[u][k]], c = pos[u];
+					int least = 3;
+					for (int d = 0; d < 4; d++)
+					{
+						int ahead = (p.X - c.X) * DX[d] + (p.Y - c.Y) * DY[d], aside = (p.X - c.X) * DY[d] - (p.Y - c.Y) * DX[d];
+						int bends = ahead > 0 ? (aside == 0 ? 0 : 1) : ahead == 0 ? 2 : 3;
+						least = Math.Min(least, bends);
+						if (k < 4)
+							costs[k, d] = bends;
+					}
+					// a node of more than four links shares sides
+					extra += k < 4 ? 0 : least;
+				}
+				return extra + Orders.Min(o => costs[0, o[0]] + costs[1, o[1]] + costs[2, o[2]] + costs[3, o[3]]);
 			}
 
 			/// <summary>True when segments ab and cd touch</summary>
-			private static bool Meet(PointF a, PointF b, PointF c, PointF d)
+			private static bool Meet(Point a, Point b, Point c, Point d)
 			{
-				Func<PointF, PointF, PointF, int> side = (p, q, r) => Math.Sign((q.X - p.X) * (r.Y - p.Y) - (q.Y - p.Y) * (r.X - p.X));
-				int s1 = side(a, b, c), s2 = side(a, b, d), s3 = side(c, d, a), s4 = side(c, d, b);
-				if (s1 == 0 && s2 == 0)
-					return Math.Max(a.X, b.X) >= Math.Min(c.X, d.X) && Math.Max(c.X, d.X) >= Math.Min(a.X, b.X)
-						&& Math.Max(a.Y, b.Y) >= Math.Min(c.Y, d.Y) && Math.Max(c.Y, d.Y) >= Math.Min(a.Y, b.Y);
-				return s1 * s2 <= 0 && s3 * s4 <= 0;
+				if (Math.Max(a.X, b.X) < Math.Min(c.X, d.X) || Math.Max(c.X, d.X) < Math.Min(a.X, b.X)
+					|| Math.Max(a.Y, b.Y) < Math.Min(c.Y, d.Y) || Math.Max(c.Y, d.Y) < Math.Min(a.Y, b.Y))
+					return false;
+				int s1 = Turn(a, b, c), s2 = Turn(a, b, d);
+				return s1 == 0 && s2 == 0 || s1 * s2 <= 0 && Turn(c, d, a) * Turn(c, d, b) <= 0;
+			}
+
+			/// <summary>The side of line pq where r lies: 1, -1, or 0 on the line</summary>
+			private static int Turn(Point p, Point q, Point r)
+			{
+				return Math.Sign((q.X - p.X) * (r.Y - p.Y) - (q.Y - p.Y) * (r.X - p.X));
 			}
 
 			/// <summary>
 			/// The cheapest route of a link over the lattice (shortest path over point and arrival
 			/// direction): each step costs 1, each bend, crossing, shared segment or node side more.
 			/// </summary>
-			private List<int> Find(int a, int b)
+			private List<int> Find(int a, int b, out int total)
 			{
 				Point pa = Center(a), pb = Center(b);
 				int from = pa.Y * width + pa.X, to = pb.Y * width + pb.X;
@@ -288,6 +452,7 @@ namespace Norritia.Flow.Layout
 					int p = s / 4, d = s % 4;
 					if (p == to)
 					{
+						total = c;
 						var route = new List<int>();
 						for (; s >= 0; s = back[s])
 							route.Insert(0, s / 4);
@@ -308,6 +473,7 @@ namespace Norritia.Flow.Layout
 						relax(s, q, e, c + extra);
 					}
 				}
+				total = 0;
 				return new List<int> { from, to };
 			}
 

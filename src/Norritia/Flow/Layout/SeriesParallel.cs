@@ -128,13 +128,16 @@ namespace Norritia.Flow.Layout
 				return s;
 			}
 
-			/// <summary>The parts side by side; single links go in the middle</summary>
+			/// <summary>
+			/// The parts side by side, shorter toward the middle, so that straight links from
+			/// the ends of the short parts to the end node pass below the nodes of the longer ones
+			/// </summary>
 			private static SPPart Parallel(IEnumerable<SPPart> list)
 			{
 				var p = new SPPart(null, null) { isParallel = true };
-				List<SPPart> flat = list.SelectMany(q => q.isParallel ? q.parts : new List<SPPart> { q }).ToList();
-				p.parts.AddRange(flat.Where(q => q.link == null));
-				p.parts.InsertRange(p.parts.Count / 2, flat.Where(q => q.link != null));
+				List<SPPart> flat = list.SelectMany(q => q.isParallel ? q.parts : new List<SPPart> { q }).OrderByDescending(q => q.Height).ToList();
+				for (int i = 0; i < flat.Count; i++)
+					p.parts.Insert(i % 2 == 0 ? i / 2 : p.parts.Count - i / 2, flat[i]);
 				p.From = flat[0].From;
 				p.To = flat[0].To;
 				p.Width = p.parts.Sum(q => q.Width);
