@@ -42,14 +42,14 @@ namespace Norritia.Flow.Layout
 		}
 
 		/// <summary>
-		/// Places the nodes of a graph on the points of a lattice four steps apart, in rows by
-		/// distance from the sources, and routes the links along the lattice lines
+		/// Places the nodes of a graph on the points of a lattice four steps apart and routes
+		/// the links along the lattice lines
 		/// </summary>
 		private sealed class GridRouter
 		{
 			// costs of a route, in lattice steps
 			private const int Bend = 4, Cross = 8, Touch = 60, Overlap = 300, SharedSide = 60, Blocked = 2000;
-			// cost of two links leaving a node less than a right angle apart, in grid steps
+			// costs of a placement, in grid steps: a bend a node's links likely need, a crossing
 			private const double Side = 4, Crossing = 10;
 			// free lattice lines around the nodes
 			private const int Border = 3;
@@ -176,42 +176,47 @@ namespace Norritia.Flow.Layout
 			/// </summary>
 			private void Place(bool[] hasIn, int seed)
 			{
-				col = new int[count];
+				col = Enumerable.Repeat(-1, count).ToArray();
 				row = new int[count];
-				var seen = new bool[count];
 				var x = new double[count];
 				var y = new double[count];
 				int offset = 0;
 				for (int first = 0; first < count; first++)
 				{
-					if (seen[first])
+					if (col[first] >= 0)
 						continue;
-					var part = new List<int> { first };
-					seen[first] = true;
-					for (int i = 0; i < part.Count; i++)
-						foreach (int w in adj[part[i]].Where(w => !seen[w]))
-						{
-							seen[w] = true;
-							part.Add(w);
-						}
-					List<int> order = part.Where(v => !hasIn[v]).DefaultIfEmpty(first).ToList();
-					foreach (int v in part)
-						y[v] = order.Contains(v) ? 0 : -1;
-					for (int i = 0; i < order.Count; i++)
-						foreach (int w in adj[order[i]].Where(w => y[w] < 0))
-						{
-							y[w] = y[order[i]] + 1;
-							order.Add(w);
-						}
-					foreach (IGrouping<double, int> r in order.GroupBy(v => y[v]))
+					int[] near = Distances(new[] { first });
+					List<int> part = Enumerable.Range(0, count).Where(v => near[v] >= 0).ToList();
+					List<int> sources = part.Where(v => !hasIn[v]).DefaultIfEmpty(first).ToList();
+					int[] depth = Distances(sources);
+					foreach (IGrouping<int, int> r in part.GroupBy(v => depth[v]))
 					{
 						int i = 0;
 						foreach (int v in r)
+						{
 							x[v] = i++ - r.Count() / 2.0;
+							y[v] = r.Key;
+						}
 					}
 					List<int> links = Enumerable.Range(0, org.Length).Where(i => org[i] != dst[i] && part.Contains(org[i])).ToList();
 					Spread(part, links, x, y);
 					Anneal(part, links, x, y, seed);
+					// turn the part so that its sources lie above its middle
+					double dx = sources.Average(v => x[v]) - part.Average(v => x[v]), dy = sources.Average(v => y[v]) - part.Average(v => y[v]);
+					foreach (int v in part)
+					{
+						double vx = x[v];
+						if (Math.Abs(dx) > Math.Abs(dy))
+						{
+							x[v] = dx < 0 ? -y[v] : y[v];
+							y[v] = dx < 0 ? vx : -vx;
+						}
+						else if (dy > 0)
+						{
+							x[v] = -vx;
+							y[v] = -y[v];
+						}
+					}
 					int minX = (int)part.Min(v => x[v]), minY = (int)part.Min(v => y[v]);
 					foreach (int v in part)
 					{
@@ -222,6 +227,22 @@ namespace Norritia.Flow.Layout
 				}
 			}
 
+			/// <summary>The number of links from the nearest of some nodes to each node, -1 where none leads</summary>
+			private int[] Distances(IEnumerable<int> from)
+			{
+				int[] d = Enumerable.Repeat(-1, count).ToArray();
+				var queue = from.ToList();
+				foreach (int v in queue)
+					d[v] = 0;
+				for (int i = 0; i < queue.Count; i++)
+					foreach (int w in adj[queue[i]].Where(w => d[w] < 0))
+					{
+						d[w] = d[queue[i]] + 1;
+						queue.Add(w);
+					}
+				return d;
+			}
+
 			/// <summary>
 			/// Moves each node to where its distances to the others best match their distances
 			/// in links (stress majorization), scales the drawing to about one grid step per link
@@ -229,20 +250,7 @@ namespace Norritia.Flow.Layout
 			/// </summary>
 			private void Spread(List<int> part, List<int> links, double[] x, double[] y)
 			{
-				var dist = new Dictionary<int, int[]>();
-				foreach (int v in part)
-				{
-					var d = Enumerable.Repeat(-1, count).ToArray();
-					var queue = new List<int> { v };
-					d[v] = 0;
-					for (int i = 0; i < queue.Count; i++)
-						foreach (int w in adj[queue[i]].Where(w => d[w] < 0))
-						{
-							d[w] = d[queue[i]] + 1;
-							queue.Add(w);
-						}
-					dist[v] = d;
-				}
+				Dictionary<int, int[]> dist = part.ToDictionary(v => v, v => Distances(new[] { v }));
 				for (int step = 0; step < 300; step++)
 					foreach (int v in part)
 					{
