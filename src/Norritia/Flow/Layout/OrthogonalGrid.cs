@@ -11,8 +11,8 @@ namespace Norritia.Flow.Layout
 		/// Puts the nodes on the points of a grid of gridSize, two cells apart, each node
 		/// nodeSizeRatio percent of a cell, and routes every link as horizontal and vertical
 		/// segments along the grid lines and the lines halfway between them, with few bends and
-		/// crossings. Rows follow the distance from the sources, which go to the orientation side.
-		/// The drawing's top-left corner goes to margin. Nodes whose "IsExcludedFromLayout"
+		/// crossings. The sources lie toward the orientation side. The drawing's top-left corner
+		/// goes to margin. Nodes whose "IsExcludedFromLayout"
 		/// property is "true" and their links are left alone.
 		/// </summary>
 		/// <exception cref="ArgumentException">The grid size or the node size ratio is not positive</exception>
@@ -300,6 +300,7 @@ namespace Norritia.Flow.Layout
 				int steps = 400 * part.Count;
 				for (int step = 0; step < steps && part.Count > 1; step++)
 				{
+					// cools from 3 grid steps to 0.03
 					double heat = 3 * Math.Pow(0.01, (double)step / steps);
 					int v = part[random.Next(part.Count)], w;
 					Point from = pos[v], to = new Point(from.X + random.Next(-2, 3), from.Y + random.Next(-2, 3));
