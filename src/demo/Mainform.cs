@@ -226,7 +226,7 @@ public class Mainform : System.Windows.Forms.Form
          ItemList.MenuItems[5].Enabled = clip != null && clip.GetDataPresent("AddFlow.XMLFormat");
  		 ItemList.MenuItems[6].Enabled = AreSelItems;
 		
-		 ItemList.MenuItems[8].Enabled = AreItems;
+		 ItemList.MenuItems[10].Enabled = AreItems;
          
          MenuItemEditZOrderBack.Enabled = AreSelItems;
          MenuItemEditZOrderFront.Enabled = AreSelItems;
