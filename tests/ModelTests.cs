@@ -87,9 +87,17 @@ namespace Tests
 			af.LinkModel.LineStyle = LineStyle.Orthogonal;
 			Link l = new Link(a, b, null, af);
 			af.AddLink(l);
+			a.Pins = new System.Collections.Generic.List<PointF> { new PointF(100, 50) };
+			b.Pins = new System.Collections.Generic.List<PointF> { new PointF(50, 0) };
+			Link corner = new Link(a, b, 0, 0, null, af);
+			af.AddLink(corner);
 			b.Location = new PointF(120, 80);
-			for (int i = 1; i < l.Points.Count; i++)
-				Assert.True(l.Points[i].X == l.Points[i - 1].X || l.Points[i].Y == l.Points[i - 1].Y);
+			Assert.Equal(3, corner.CountPoints());
+			foreach (Link link in new[] { l, corner })
+			{
+				for (int i = 1; i < link.Points.Count; i++)
+					Assert.True(link.Points[i].X == link.Points[i - 1].X || link.Points[i].Y == link.Points[i - 1].Y);
+			}
 		}
 
 		[Fact]

@@ -310,7 +310,7 @@ namespace Norritia.Flow
 						if (Math.Abs(a.X - b.X) > 0.01f && Math.Abs(a.Y - b.Y) > 0.01f)
 							return true;
 					}
-					return n < 4;
+					return n < 3;
 			}
 			return false;
 		}
@@ -345,7 +345,11 @@ namespace Norritia.Flow
 					list.Add(new PointF(a.X, b.Y));
 				else if (lineStyle == LineStyle.Orthogonal)
 				{
-					if (IsHorizontalStart(a, b))
+					bool startH = IsHorizontalStart(a, b);
+					bool endH = dst.HasPin(pinDst) ? IsSidePin(dst.Pins[pinDst].X) : startH;
+					if (startH != endH)
+						list.Add(startH ? new PointF(b.X, a.Y) : new PointF(a.X, b.Y));
+					else if (startH)
 					{
 						float mx = (a.X + b.X) / 2;
 						list.Add(new PointF(mx, a.Y));
