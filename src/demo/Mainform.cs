@@ -267,6 +267,8 @@ public class Mainform : System.Windows.Forms.Form
           // the paste.
           addflow.SelectedItems.Clear();
           MemoryStream ms = (MemoryStream) dao.GetData("AddFlow.XMLFormat");
+          // Mono hands back the copied stream itself, left where the last reading ended.
+          ms.Position = 0;
           XmlTextReader reader = new XmlTextReader(ms);
           // With no resolver, external resources referenced by the XML are not fetched while
           // reading.
@@ -275,7 +277,6 @@ public class Mainform : System.Windows.Forms.Form
           // ActionName shows as "paste".
           addflow.TaskManager.BeginAction((int)global::Norritia.Flow.Action.cmPaste);
           Serial.XMLToFlow(reader, addflow, true, false);
-          addflow.TaskManager.EndAction();
           float dx , dy ;
           // Pasted items are moved by one grid step so they do not sit exactly on top of the
           // originals. With an 8 x 8 grid, a node at (40, 40) lands at (48, 48).
@@ -319,6 +320,7 @@ public class Mainform : System.Windows.Forms.Form
                    }
                 }
           }
+          addflow.TaskManager.EndAction();
         }
 
 
