@@ -3,8 +3,8 @@ using System.Windows.Forms;
 namespace demo
 {
     /// <summary>
-    /// Dialog that shows a MyNode's Author and Comment for editing. The caller reads the two text
-    /// boxes after OK and writes them back to the node.
+    /// Dialog that shows a node's Author and Comment for editing (a MyNode's, or the values of a
+    /// node's Properties). The caller reads the two text boxes after OK and writes them back.
     /// </summary>
     public class NodeData : Form
     {

@@ -126,15 +126,15 @@ namespace demo
 		/// </summary>
 		private void EditProperties(Node node)
 		{
-			using (PropertyBagDialog dialog = new PropertyBagDialog())
+			using (NodeData dialog = new NodeData())
 			{
-				dialog.Author = (string)node.Properties["Author"].Value;
-				dialog.Comment = (string)node.Properties["Comment"].Value;
+				dialog.TextBoxAuthor.Text = (string)node.Properties["Author"].Value;
+				dialog.textBoxComment.Text = (string)node.Properties["Comment"].Value;
 				if (dialog.ShowDialog() == DialogResult.OK)
 				{
 					addflow.TaskManager.SubmitTask(new MyTask2(node));
-					node.Properties["Author"].Value = dialog.Author;
-					node.Properties["Comment"].Value = dialog.Comment;
+					node.Properties["Author"].Value = dialog.TextBoxAuthor.Text;
+					node.Properties["Comment"].Value = dialog.textBoxComment.Text;
 				}
 			}
 		}
