@@ -38,20 +38,30 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ShortestPathFollowsTheCosts()
+		public void ConnectAnswersOnASmallGraph()
 		{
 			AddFlow af = new AddFlow();
-			// 0-1-2 costs 1 + 1, 0-2 costs 5.
-			Node[] n = Graph(af, 3, 0, 1, 1, 2, 0, 2);
-			Link[] links = af.Items.OfType<Link>().ToArray();
-			Connect.Begin(n, links);
-			Connect.SetCost(links[0], 1);
-			Connect.SetCost(links[1], 1);
-			Connect.SetCost(links[2], 5);
+			// Triangle 0-1-2 (costs 2, 2, 3), bridge 2-3, 3-4; apart 5-6.
+			Node[] n = Graph(af, 7, 0, 1, 1, 2, 0, 2, 2, 3, 3, 4, 5, 6);
+			Link[] l = af.Items.OfType<Link>().ToArray();
+			Connect.Begin(n, l);
+			Connect.SetCost(l[0], 2);
+			Connect.SetCost(l[1], 2);
+			Connect.SetCost(l[2], 3);
+			Connect.SeparateConnectedParts(n);
+			Assert.Equal(2, n.Select(Connect.GetConnectedPart).Distinct().Count());
+			Assert.Equal(Connect.GetConnectedPart(n[0]), Connect.GetConnectedPart(n[4]));
+			Assert.Equal(new[] { n[2], n[3] }, Connect.GetArticulationPoints(n).Distinct().OrderBy(x => x.Text));
+			Connect.SeparateBiconnectedParts(n);
+			int[] parts = n.Select(Connect.GetBiconnectedPart).ToArray();
+			Assert.Equal(new[] { 0, 0 }, new[] { parts[2], parts[3] });
+			Assert.Equal(parts[0], parts[1]);
+			Assert.Equal(3, new[] { parts[0], parts[4], parts[5] }.Distinct().Count());
+			Connect.FindSpanningTree(n, n[0]);
+			Assert.Equal(new[] { true, true, false, true, true, false }, l.Select(Connect.GetIsInSpanningTree));
 			Connect.FindShortestPath(n, n[0]);
-			bool[] inPath = links.Select(Connect.GetIsInPathTree).ToArray();
-			Connect.End(n, links);
-			Assert.Equal(new[] { true, true, false }, inPath);
+			Assert.Equal(new[] { true, false, true, true, true, false }, l.Select(Connect.GetIsInPathTree));
+			Connect.End(n, l);
 		}
 
 		[Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Norritia.Flow;
@@ -7,31 +8,55 @@ namespace Tests
 {
 	public class DemoTests
 	{
-		[Fact]
-		public void EverySampleOfTheTreeOpensWithItsDiagram()
+		/// <summary>Opens a sample by its key in the tree of the main window, as the user does</summary>
+		[Theory]
+		[InlineData("State diagram", 5, 12, 0)]
+		[InlineData("Flowchart", 8, 8, 1)]
+		[InlineData("Workflow", 18, 24, 0)]
+		[InlineData("Genealogy", 13, 12, 0)]
+		[InlineData("Social network", 11, 19, 0)]
+		[InlineData("Network", 9, 8, 0)]
+		[InlineData("Cause/Effect", 35, 22, 0)]
+		[InlineData("Our first program", 3, 3, 1)]
+		[InlineData("Node and Link properties", 3, 3, 1)]
+		[InlineData("Default properties", 3, 3, 1)]
+		[InlineData("Stretching links", 8, 4, 0)]
+		[InlineData("Node text", 16, 0, 0)]
+		[InlineData("Node image", 13, 0, 4)]
+		[InlineData("Node shapes", 50, 0, 2)]
+		[InlineData("Node custom shape", 5, 5, 0)]
+		[InlineData("Node pins", 4, 6, 0)]
+		[InlineData("Link arrows", 30, 15, 15)]
+		[InlineData("Link line styles", 18, 9, 0)]
+		[InlineData("OwnerDraw", 5, 5, 0)]
+		[InlineData("Captions", 4, 1, 9)]
+		[InlineData("Graph navigation", 15, 19, 0)]
+		[InlineData("Derive Node", 0, 0, 0)]
+		[InlineData("PropertyBag", 4, 4, 0)]
+		[InlineData("Drag & Drop", 0, 0, 0)]
+		[InlineData("Graph algorithms", 15, 18, 0)]
+		[InlineData("Route link", 7, 3, 0)]
+		[InlineData("Rigid links", 6, 6, 2)]
+		[InlineData("Stress", 0, 0, 0)]
+		[InlineData("Hierarchic", 17, 23, 0)]
+		[InlineData("Force directed", 19, 18, 0)]
+		[InlineData("Orthogonal", 32, 49, 0)]
+		[InlineData("Tree", 25, 24, 0)]
+		[InlineData("Series Parallel", 11, 14, 0)]
+		public void EachSampleOpensWithItsDiagram(string sample, int nodes, int links, int captions)
 		{
 			using (demo.Mainform form = new demo.Mainform())
 			{
 				form.Show();
 				TreeView tree = (TreeView)typeof(demo.Mainform).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-				FieldInfo addflow = typeof(demo.Mainform).GetField("addflow", BindingFlags.NonPublic | BindingFlags.Instance);
-				int samples = 0;
-				AddFlow previous = null;
-				foreach (TreeNode category in tree.Nodes)
-				{
-					foreach (TreeNode sample in category.Nodes)
-					{
-						tree.SelectedNode = sample;
-						Application.DoEvents();
-						AddFlow af = (AddFlow)addflow.GetValue(form);
-						Assert.NotSame(previous, af);
-						// These three samples start empty: the user or a button fills them.
-						Assert.True(af.Items.Count > 0 || sample.Name == "Derive Node" || sample.Name == "Drag & Drop" || sample.Name == "Stress", sample.Name);
-						previous = af;
-						samples++;
-					}
-				}
-				Assert.Equal(33, samples);
+				tree.SelectedNode = tree.Nodes.Find(sample, true).Single();
+				Application.DoEvents();
+				AddFlow af = (AddFlow)typeof(demo.Mainform).GetField("addflow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+				Assert.True(af.Visible);
+				Assert.Equal(nodes, af.Items.OfType<Node>().Count());
+				Assert.Equal(links, af.Items.OfType<Link>().Count());
+				Assert.Equal(captions, af.Items.OfType<Caption>().Count());
+				Assert.False(af.TaskManager.CanUndo);
 			}
 		}
 	}

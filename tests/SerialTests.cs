@@ -34,19 +34,38 @@ namespace Tests
 		{
 			Node a, b;
 			AddFlow af = ModelTests.Diagram(out a, out b);
-			af.LinkModel.LineStyle = LineStyle.Polyline;
+			af.NodeModel.FillColor = Color.Red;
+			a.Pins = new System.Collections.Generic.List<PointF> { new PointF(0, 50), new PointF(100, 50) };
 			a.Image = new Bitmap(4, 4);
-			Link l = new Link(a, b, "l", af);
-			af.AddLink(l);
-			l.AddPoint(new PointF(70, 60));
+			af.LinkModel.LineStyle = LineStyle.Polyline;
+			Link polyline = new Link(a, b, "l", af);
+			af.AddLink(polyline);
+			polyline.AddPoint(new PointF(70, 60));
+			af.LinkModel.LineStyle = LineStyle.Bezier;
+			Link bezier = new Link(b, a, null, af);
+			af.AddLink(bezier);
+			bezier.SetPoint(new PointF(90, -40), 1);
+			af.LinkModel.LineStyle = LineStyle.Orthogonal;
+			af.AddLink(new Link(a, b, 1, -1, null, af));
 			af.AddCaption(new Caption(0, 30, 20, 10, "c", b, af));
-			AddFlow copy = Load(Save(af, false), false);
+			af.AddCaption(new Caption(50, 50, 20, 10, "d", polyline, af));
+			AddFlow copy = new AddFlow();
+			Serial.XMLToFlow(new XmlTextReader(Save(af, false)), copy, false, true);
+			Assert.Equal(Color.Red.ToArgb(), copy.NodeModel.FillColor.ToArgb());
 			Node[] nodes = copy.Items.OfType<Node>().ToArray();
-			Link link = copy.Items.OfType<Link>().Single();
-			Assert.Equal(l.Points, link.Points);
-			Assert.Same(nodes[1], link.Dst);
-			Assert.Same(nodes[1], copy.Items.OfType<Caption>().Single().Owner);
-			Assert.NotNull(nodes[0].Image); Assert.Equal(new Size(4, 4), nodes[0].Image.Size);
+			Assert.Equal(a.Pins, nodes[0].Pins);
+			Assert.Equal(new Size(4, 4), nodes[0].Image.Size);
+			Link[] links = copy.Items.OfType<Link>().ToArray();
+			Link[] saved = af.Items.OfType<Link>().ToArray();
+			for (int i = 0; i < saved.Length; i++)
+			{
+				Assert.Equal(saved[i].LineStyle, links[i].LineStyle);
+				Assert.Equal(saved[i].Points, links[i].Points);
+			}
+			Assert.Same(nodes[1], links[0].Dst);
+			Caption[] captions = copy.Items.OfType<Caption>().ToArray();
+			Assert.Same(nodes[1], captions[0].Owner);
+			Assert.Same(links[0], captions[1].Owner);
 		}
 
 		[Fact]

@@ -438,7 +438,7 @@ public class Mainform : System.Windows.Forms.Form
     private void MenuItemPropertiesWindow_Click(object sender, System.EventArgs e)
     {
          splitContainer1.Panel2Collapsed = !splitContainer1.Panel2Collapsed;
-         MenuItemPropertiesWindow.Checked = splitContainer1.Panel2Collapsed;
+         MenuItemPropertiesWindow.Checked = !splitContainer1.Panel2Collapsed;
     }
 
     private void MenuItemHelpAbout_Click(object sender, System.EventArgs e)
@@ -1126,6 +1126,7 @@ public class Mainform : System.Windows.Forms.Form
                     this.MenuItemPropertiesWindow});
                 this.MenuItemView.Text = "&View";
                 this.MenuItemPropertiesWindow.Index = 0;
+                this.MenuItemPropertiesWindow.Checked = true;
                 this.MenuItemPropertiesWindow.Text = "Properties window";
                 this.MenuItemPropertiesWindow.Click += new System.EventHandler(this.MenuItemPropertiesWindow_Click);
                 this.MenuItemHelp.Index = 3;
