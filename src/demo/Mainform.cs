@@ -221,10 +221,12 @@ public class Mainform : System.Windows.Forms.Form
 		 ItemList.MenuItems[4].Enabled = AreSelItems;
          // Paste is enabled only when the clipboard holds the custom format written by Copy. The
          // format name must match in Copy, Paste and here.
-         ItemList.MenuItems[5].Enabled = System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent("AddFlow.XMLFormat");
+         // Mono answers null while the clipboard is empty.
+         IDataObject clip = System.Windows.Forms.Clipboard.GetDataObject();
+         ItemList.MenuItems[5].Enabled = clip != null && clip.GetDataPresent("AddFlow.XMLFormat");
  		 ItemList.MenuItems[6].Enabled = AreSelItems;
 		
-		 ItemList.MenuItems[8].Enabled = AreItems;
+		 ItemList.MenuItems[10].Enabled = AreItems;
          
          MenuItemEditZOrderBack.Enabled = AreSelItems;
          MenuItemEditZOrderFront.Enabled = AreSelItems;
@@ -259,12 +261,14 @@ public class Mainform : System.Windows.Forms.Form
     private void MenuItemEditPaste_Click(object sender, System.EventArgs e)
     {
         IDataObject dao = Clipboard.GetDataObject();
-        if (dao.GetDataPresent("AddFlow.XMLFormat") )
+        if (dao != null && dao.GetDataPresent("AddFlow.XMLFormat") )
         {
           // The offset loop below shifts every selected item, so the selection is emptied before
           // the paste.
           addflow.SelectedItems.Clear();
           MemoryStream ms = (MemoryStream) dao.GetData("AddFlow.XMLFormat");
+          // Mono hands back the copied stream itself, left where the last reading ended.
+          ms.Position = 0;
           XmlTextReader reader = new XmlTextReader(ms);
           // With no resolver, external resources referenced by the XML are not fetched while
           // reading.
@@ -273,7 +277,6 @@ public class Mainform : System.Windows.Forms.Form
           // ActionName shows as "paste".
           addflow.TaskManager.BeginAction((int)global::Norritia.Flow.Action.cmPaste);
           Serial.XMLToFlow(reader, addflow, true, false);
-          addflow.TaskManager.EndAction();
           float dx , dy ;
           // Pasted items are moved by one grid step so they do not sit exactly on top of the
           // originals. With an 8 x 8 grid, a node at (40, 40) lands at (48, 48).
@@ -317,6 +320,7 @@ public class Mainform : System.Windows.Forms.Form
                    }
                 }
           }
+          addflow.TaskManager.EndAction();
         }
 
 
@@ -434,7 +438,7 @@ public class Mainform : System.Windows.Forms.Form
     private void MenuItemPropertiesWindow_Click(object sender, System.EventArgs e)
     {
          splitContainer1.Panel2Collapsed = !splitContainer1.Panel2Collapsed;
-         MenuItemPropertiesWindow.Checked = splitContainer1.Panel2Collapsed;
+         MenuItemPropertiesWindow.Checked = !splitContainer1.Panel2Collapsed;
     }
 
     private void MenuItemHelpAbout_Click(object sender, System.EventArgs e)
@@ -888,6 +892,10 @@ public class Mainform : System.Windows.Forms.Form
           case global::Norritia.Flow.Action.cmPaste:                return "paste";
           case global::Norritia.Flow.Action.cmZOrderSendToBack:     return "ZOrder Back";
           case global::Norritia.Flow.Action.cmZOrderBringToFront:   return "ZOrder Front";
+          case global::Norritia.Flow.Action.cmCreateCaption:        return "caption creation";
+          case global::Norritia.Flow.Action.cmMove:                 return "move";
+          case global::Norritia.Flow.Action.cmResize:               return "resize";
+          case global::Norritia.Flow.Action.cmModify:               return "change";
           default                         : return "" ;
        }
     }
@@ -1118,6 +1126,7 @@ public class Mainform : System.Windows.Forms.Form
                     this.MenuItemPropertiesWindow});
                 this.MenuItemView.Text = "&View";
                 this.MenuItemPropertiesWindow.Index = 0;
+                this.MenuItemPropertiesWindow.Checked = true;
                 this.MenuItemPropertiesWindow.Text = "Properties window";
                 this.MenuItemPropertiesWindow.Click += new System.EventHandler(this.MenuItemPropertiesWindow_Click);
                 this.MenuItemHelp.Index = 3;
