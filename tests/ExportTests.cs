@@ -6,6 +6,10 @@ using Norritia.Flow;
 using Norritia.PrnFlow;
 using Xunit;
 
+// Mono fills its list of printers without a lock, and the print dialogs of PrnFlow (also in each
+// sample's Mainform) ask for it: with a printer installed, tests running at once collide there.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
 	public class ExportTests

@@ -87,7 +87,7 @@ namespace Norritia.Flow
 		private void DrawOrHandOver(Canvas g, Item item, PointF[] pts, List<PointF[]> earlierLines)
 		{
 			if (item.IsOwnerDraw)
-				FireOwnerDraw(g.Graphics, item);
+				g.DrawBy(Inflate(GetItemBounds(item), LinkMargin), gr => FireOwnerDraw(gr, item));
 			else if (pts != null)
 				DrawLink(g, (Link)item, pts, earlierLines);
 			else

@@ -21,14 +21,12 @@ namespace Norritia.Flow
 		/// <summary>Number of colour bands a gradient fill is recorded in</summary>
 		private const int Bands = 32;
 
-		/// <summary>A filled outline or an image recorded, in device pixels</summary>
+		/// <summary>Polygons recorded in device pixels, filled in a colour by the winding or the alternate rule</summary>
 		private class Fill
 		{
 			internal Color Color;
 			internal bool Winding;
 			internal List<PointF[]> Polygons;
-			internal Image Image;
-			internal RectangleF Rect;
 		}
 
 		/// <summary>The Graphics drawn on, or that holds the transform of a recording</summary>
@@ -148,9 +146,8 @@ namespace Norritia.Flow
 				Graphics.DrawPath(pen, path);
 				return;
 			}
-			float[] elements = Graphics.Transform.Elements;
 			// A pen thinner than a device pixel draws one pixel wide, as GDI+ draws it
-			float half = Math.Max(pen.Width, 1 / (float)Math.Sqrt(Math.Abs(elements[0] * elements[3] - elements[1] * elements[2]))) / 2;
+			float half = Math.Max(pen.Width, 1 / DeviceScale) / 2;
 			float[] dashes = null;
 			if (pen.DashStyle != DashStyle.Solid)
 			{
@@ -197,10 +194,7 @@ namespace Norritia.Flow
 				Graphics.FillRectangles(brush, rects);
 				return;
 			}
-			List<PointF[]> polygons = new List<PointF[]>();
-			foreach (RectangleF r in rects)
-				polygons.Add(new[] { r.Location, new PointF(r.Right, r.Top), new PointF(r.Right, r.Bottom), new PointF(r.Left, r.Bottom) });
-			Add(((SolidBrush)brush).Color, true, Transformed(polygons, null));
+			Add(((SolidBrush)brush).Color, true, Transformed(new List<RectangleF>(rects).ConvertAll(Corners), null));
 		}
 
 		internal void FillRectangle(Brush brush, RectangleF rect)
@@ -223,17 +217,38 @@ namespace Norritia.Flow
 			}
 		}
 
-		/// <summary>Draws an image; a recording keeps it as a bitmap record, which libgdiplus does not play</summary>
+		/// <summary>Draws an image; a recording takes its pixels as rectangles (libgdiplus plays no bitmap records)</summary>
 		internal void DrawImage(Image image, RectangleF rect)
 		{
 			if (fills == null)
-			{
 				Graphics.DrawImage(image, rect);
+			else
+				AddPixels(image, rect);
+		}
+
+		/// <summary>
+		/// Lets code draw by itself on a Graphics: this one, or for a recording one on a bitmap of
+		/// an area (in diagram units) at the device's resolution, whose pixels are then recorded
+		/// </summary>
+		internal void DrawBy(RectangleF area, System.Action<Graphics> draw)
+		{
+			if (fills == null)
+			{
+				draw(Graphics);
 				return;
 			}
-			PointF[] corners = { rect.Location, new PointF(rect.Right, rect.Bottom) };
-			Graphics.Transform.TransformPoints(corners);
-			fills.Add(new Fill { Image = image, Rect = RectangleF.FromLTRB(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y) });
+			float k = DeviceScale;
+			using (Bitmap bitmap = new Bitmap(Math.Max(1, (int)Math.Ceiling(area.Width * k)), Math.Max(1, (int)Math.Ceiling(area.Height * k))))
+			{
+				using (Graphics g = Graphics.FromImage(bitmap))
+				{
+					g.SmoothingMode = SmoothingMode.AntiAlias;
+					g.ScaleTransform(k, k);
+					g.TranslateTransform(-area.X, -area.Y);
+					draw(g);
+				}
+				AddPixels(bitmap, new RectangleF(area.X, area.Y, bitmap.Width / k, bitmap.Height / k));
+			}
 		}
 
 		#endregion
@@ -421,6 +436,50 @@ namespace Norritia.Flow
 			}
 		}
 
+		/// <summary>Device pixels in a diagram unit</summary>
+		private float DeviceScale
+		{
+			get
+			{
+				float[] m = Graphics.Transform.Elements;
+				return (float)Math.Sqrt(Math.Abs(m[0] * m[3] - m[1] * m[2]));
+			}
+		}
+
+		private static PointF[] Corners(RectangleF r)
+		{
+			return new[] { r.Location, new PointF(r.Right, r.Top), new PointF(r.Right, r.Bottom), new PointF(r.Left, r.Bottom) };
+		}
+
+		/// <summary>
+		/// Records the pixels of an image drawn into a rectangle as rectangles, one a run of a
+		/// colour in a row; pixels less than half opaque are left out
+		/// </summary>
+		private void AddPixels(Image image, RectangleF rect)
+		{
+			using (Bitmap bitmap = new Bitmap(image))
+			{
+				float w = rect.Width / bitmap.Width, h = rect.Height / bitmap.Height;
+				Dictionary<int, List<PointF[]>> runs = new Dictionary<int, List<PointF[]>>();
+				for (int y = 0; y < bitmap.Height; y++)
+				{
+					for (int x = 0, end; x < bitmap.Width; x = end)
+					{
+						int argb = bitmap.GetPixel(x, y).ToArgb();
+						for (end = x + 1; end < bitmap.Width && bitmap.GetPixel(end, y).ToArgb() == argb; end++)
+							;
+						if ((uint)argb < 0x80000000)
+							continue;
+						if (!runs.ContainsKey(argb))
+							runs[argb] = new List<PointF[]>();
+						runs[argb].Add(Corners(new RectangleF(rect.X + x * w, rect.Y + y * h, (end - x) * w, h)));
+					}
+				}
+				foreach (KeyValuePair<int, List<PointF[]>> run in runs)
+					Add(Color.FromArgb(run.Key), true, Transformed(run.Value, null));
+			}
+		}
+
 		private static Color Lerp(Color a, Color b, float t)
 		{
 			return Color.FromArgb((int)(a.R + (b.R - a.R) * t), (int)(a.G + (b.G - a.G) * t), (int)(a.B + (b.B - a.B) * t));
@@ -445,7 +504,7 @@ namespace Norritia.Flow
 			float left = float.MaxValue, top = float.MaxValue, right = 0, bottom = 0;
 			foreach (Fill fill in fills)
 			{
-				foreach (PointF p in fill.Image != null ? new[] { fill.Rect.Location, new PointF(fill.Rect.Right, fill.Rect.Bottom) } : Concat(fill.Polygons))
+				foreach (PointF p in Concat(fill.Polygons))
 				{
 					left = Math.Min(left, p.X);
 					top = Math.Min(top, p.Y);
@@ -496,15 +555,19 @@ namespace Norritia.Flow
 			int brush = -1, fillMode = 0;
 			List<Fill> all = new List<Fill>(fills);
 			if (background.A != 0)
-				all.Insert(0, new Fill { Color = background, Polygons = new List<PointF[]> { new[] { new PointF(x0, y0), new PointF(x0 + w, y0), new PointF(x0 + w, y0 + h), new PointF(x0, y0 + h) } } });
+				all.Insert(0, new Fill { Color = background, Polygons = new List<PointF[]> { Corners(frame) } });
 			foreach (Fill fill in all)
 			{
-				if (fill.Image != null)
+				// libgdiplus draws polygons that reach left of or above the frame across all of it
+				List<PointF[]> polygons = new List<PointF[]>();
+				foreach (PointF[] polygon in fill.Polygons)
 				{
-					WriteImage(o, fill.Image, Rectangle.Round(new RectangleF((fill.Rect.X - x0) * Sub, (fill.Rect.Y - y0) * Sub, fill.Rect.Width * Sub, fill.Rect.Height * Sub)));
-					records++;
-					continue;
+					PointF[] inside = Clip(Clip(polygon, x0, 1, false), y0, 1, true);
+					if (inside.Length > 2)
+						polygons.Add(inside);
 				}
+				if (polygons.Count == 0)
+					continue;
 				int rgb = fill.Color.R | fill.Color.G << 8 | fill.Color.B << 16;
 				if (rgb != brush)
 				{
@@ -522,16 +585,6 @@ namespace Norritia.Flow
 					fillMode = fill.Winding ? 2 : 1;
 					record(19, new[] { fillMode });                 // SETPOLYFILLMODE
 				}
-				// libgdiplus draws polygons that reach left of or above the frame across all of it
-				List<PointF[]> polygons = new List<PointF[]>();
-				foreach (PointF[] polygon in fill.Polygons)
-				{
-					PointF[] inside = Clip(Clip(polygon, x0, 1, false), y0, 1, true);
-					if (inside.Length > 2)
-						polygons.Add(inside);
-				}
-				if (polygons.Count == 0)
-					continue;
 				// POLYPOLYGON: bounds, number of polygons, of points, the counts, the points
 				List<int> values = new List<int> { 0, 0, w * Sub, h * Sub, polygons.Count, 0 };
 				foreach (PointF[] polygon in polygons)
@@ -557,30 +610,6 @@ namespace Norritia.Flow
 			body.WriteTo(file);
 			file.Position = 0;
 			return new Metafile(file);
-		}
-
-		/// <summary>Writes an image as a STRETCHDIBITS record of 32 bit pixels, laid on white where it is transparent</summary>
-		private static void WriteImage(BinaryWriter o, Image image, Rectangle dest)
-		{
-			int w = image.Width, h = image.Height;
-			using (Bitmap bitmap = new Bitmap(w, h, PixelFormat.Format32bppRgb))
-			{
-				using (Graphics g = Graphics.FromImage(bitmap))
-				{
-					g.Clear(Color.White);
-					g.DrawImage(image, 0, 0, w, h);
-				}
-				foreach (int v in new[] { 81, 80 + 40 + w * h * 4, dest.Left / Sub, dest.Top / Sub, dest.Right / Sub, dest.Bottom / Sub,
-					dest.X, dest.Y, 0, 0, w, h, 80, 40, 120, w * h * 4, 0, 0x00CC0020, dest.Width, dest.Height,
-					40, w, h, 1 | 32 << 16, 0, w * h * 4, 0, 0, 0, 0 })
-					o.Write(v);
-				// Bottom-up rows of blue, green, red, unused
-				for (int y = h - 1; y >= 0; y--)
-				{
-					for (int x = 0; x < w; x++)
-						o.Write(bitmap.GetPixel(x, y).ToArgb());
-				}
-			}
 		}
 
 		private static IEnumerable<PointF> Concat(List<PointF[]> polygons)
