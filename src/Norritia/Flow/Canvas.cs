@@ -9,9 +9,10 @@ namespace Norritia.Flow
 {
 	/// <summary>
 	/// What the diagram is drawn on: a Graphics, or a recording that becomes an EMF metafile.
-	/// libgdiplus records nothing into a Metafile and plays neither pens nor text records, so a
-	/// recording turns strokes, fills and text into polygons filled with solid brushes, which it
-	/// plays as Windows does; its Graphics only holds the transform and measures text.
+	/// libgdiplus records nothing into a Metafile and plays pens, text and bitmaps badly or not at
+	/// all, so a recording turns strokes, fills, text and images into polygons filled with solid
+	/// brushes, which it plays as Windows does; its Graphics only holds the transform and
+	/// measures text.
 	/// </summary>
 	internal class Canvas : IDisposable
 	{
@@ -30,7 +31,7 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>The Graphics drawn on, or that holds the transform of a recording</summary>
-		internal readonly Graphics Graphics;
+		private readonly Graphics graphics;
 
 		/// <summary>The recorded fills, null when drawing on the Graphics</summary>
 		private readonly List<Fill> fills;
@@ -40,15 +41,15 @@ namespace Norritia.Flow
 		/// <summary>A canvas that draws on a Graphics</summary>
 		internal Canvas(Graphics g)
 		{
-			Graphics = g;
+			graphics = g;
 		}
 
 		/// <summary>A recording whose device has the given pixels per diagram unit</summary>
 		internal Canvas(float scale)
 		{
 			scratch = new Bitmap(1, 1);
-			Graphics = Graphics.FromImage(scratch);
-			Graphics.ScaleTransform(scale, scale);
+			graphics = Graphics.FromImage(scratch);
+			graphics.ScaleTransform(scale, scale);
 			fills = new List<Fill>();
 		}
 
@@ -56,7 +57,7 @@ namespace Norritia.Flow
 		{
 			if (scratch != null)
 			{
-				Graphics.Dispose();
+				graphics.Dispose();
 				scratch.Dispose();
 			}
 		}
@@ -65,37 +66,37 @@ namespace Norritia.Flow
 
 		internal RectangleF ClipBounds
 		{
-			get { return Graphics.ClipBounds; }
+			get { return graphics.ClipBounds; }
 		}
 
 		internal GraphicsState Save()
 		{
-			return Graphics.Save();
+			return graphics.Save();
 		}
 
 		internal void Restore(GraphicsState state)
 		{
-			Graphics.Restore(state);
+			graphics.Restore(state);
 		}
 
 		internal void TranslateTransform(float dx, float dy)
 		{
-			Graphics.TranslateTransform(dx, dy);
+			graphics.TranslateTransform(dx, dy);
 		}
 
 		internal void RotateTransform(float angle)
 		{
-			Graphics.RotateTransform(angle);
+			graphics.RotateTransform(angle);
 		}
 
 		internal SizeF MeasureString(string text, Font font)
 		{
-			return Graphics.MeasureString(text, font);
+			return graphics.MeasureString(text, font);
 		}
 
 		internal SizeF MeasureString(string text, Font font, SizeF layoutArea)
 		{
-			return Graphics.MeasureString(text, font, layoutArea);
+			return graphics.MeasureString(text, font, layoutArea);
 		}
 
 		/// <summary>Fills a path with a SolidBrush or a LinearGradientBrush</summary>
@@ -103,7 +104,7 @@ namespace Norritia.Flow
 		{
 			if (fills == null)
 			{
-				Graphics.FillPath(brush, path);
+				graphics.FillPath(brush, path);
 				return;
 			}
 			bool winding = path.FillMode == FillMode.Winding;
@@ -143,7 +144,7 @@ namespace Norritia.Flow
 		{
 			if (fills == null)
 			{
-				Graphics.DrawPath(pen, path);
+				graphics.DrawPath(pen, path);
 				return;
 			}
 			// A pen thinner than a device pixel draws one pixel wide, as GDI+ draws it
@@ -171,7 +172,7 @@ namespace Norritia.Flow
 		{
 			if (fills == null)
 			{
-				Graphics.DrawLines(pen, points);
+				graphics.DrawLines(pen, points);
 				return;
 			}
 			using (GraphicsPath path = new GraphicsPath())
@@ -191,7 +192,7 @@ namespace Norritia.Flow
 		{
 			if (fills == null)
 			{
-				Graphics.FillRectangles(brush, rects);
+				graphics.FillRectangles(brush, rects);
 				return;
 			}
 			Add(((SolidBrush)brush).Color, true, Transformed(new List<RectangleF>(rects).ConvertAll(Corners), null));
@@ -207,7 +208,7 @@ namespace Norritia.Flow
 		{
 			if (fills == null)
 			{
-				Graphics.DrawString(text, font, brush, rect, format);
+				graphics.DrawString(text, font, brush, rect, format);
 				return;
 			}
 			using (GraphicsPath path = new GraphicsPath())
@@ -221,7 +222,7 @@ namespace Norritia.Flow
 		internal void DrawImage(Image image, RectangleF rect)
 		{
 			if (fills == null)
-				Graphics.DrawImage(image, rect);
+				graphics.DrawImage(image, rect);
 			else
 				AddPixels(image, rect);
 		}
@@ -234,7 +235,7 @@ namespace Norritia.Flow
 		{
 			if (fills == null)
 			{
-				draw(Graphics);
+				draw(graphics);
 				return;
 			}
 			float k = DeviceScale;
@@ -292,7 +293,7 @@ namespace Norritia.Flow
 		/// <summary>Maps polygons in diagram units through a matrix if any, then the Graphics' transform, to device pixels</summary>
 		private List<PointF[]> Transformed(List<PointF[]> polygons, Matrix m)
 		{
-			using (Matrix t = Graphics.Transform)
+			using (Matrix t = graphics.Transform)
 			{
 				if (m != null)
 					t.Multiply(m);
@@ -441,7 +442,7 @@ namespace Norritia.Flow
 		{
 			get
 			{
-				float[] m = Graphics.Transform.Elements;
+				float[] m = graphics.Transform.Elements;
 				return (float)Math.Sqrt(Math.Abs(m[0] * m[3] - m[1] * m[2]));
 			}
 		}
