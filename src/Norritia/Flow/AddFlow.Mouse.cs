@@ -822,7 +822,8 @@ namespace Norritia.Flow
 				r = box.Bounds;
 			else
 			{
-				PointF mid = Geometry.PointAt(((Link)item).GetPathPoints(), 0.5f);
+				PointF from, to;
+				PointF mid = Geometry.PointAt(((Link)item).GetPathPoints(), 0.5f, out from, out to);
 				r = new RectangleF(mid.X - 60 / k, mid.Y - 12 / k, 120 / k, 24 / k);
 			}
 			PointF a = DiagramToClient(r.Location);

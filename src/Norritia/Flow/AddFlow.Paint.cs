@@ -342,7 +342,7 @@ namespace Norritia.Flow
 						g.DrawLines(pen, pts);
 				}
 				pen.DashStyle = DashStyle.Solid;
-				float total = Length(pts);
+				float total = Geometry.Length(pts);
 				if (link.IsArrowOrg)
 					DrawArrow(g, link.ArrowOrg, pts[0], pts, total, true, pen, fill);
 				if (link.IsArrowDst)
@@ -350,7 +350,7 @@ namespace Norritia.Flow
 				if (link.IsArrowMid)
 				{
 					PointF a, b;
-					PointF mid = PointAt(pts, 0.5f, out a, out b);
+					PointF mid = Geometry.PointAt(pts, 0.5f, out a, out b);
 					using (Matrix m = ArrowMatrix(mid, new PointF(mid.X - b.X + a.X, mid.Y - b.Y + a.Y)))
 						DrawArrowPath(g, link.ArrowMid ?? DefaultArrow, m, link.DrawColor.A != 0 ? pen : null, fill);
 				}
@@ -378,7 +378,7 @@ namespace Norritia.Flow
 		private static RectangleF LinkTextRect(Canvas g, Link link, Font font, PointF[] pts, out float angle)
 		{
 			PointF a, b;
-			PointF mid = PointAt(pts, 0.5f, out a, out b);
+			PointF mid = Geometry.PointAt(pts, 0.5f, out a, out b);
 			angle = 0;
 			if (link.IsOrientedText)
 			{
@@ -413,7 +413,7 @@ namespace Norritia.Flow
 			float length = Math.Max(1, -arrow.GetBounds().Left);
 			float f = total > 0 ? Math.Min(1, length / total) : 0;
 			PointF a, b;
-			PointF from = PointAt(pts, atOrg ? f : 1 - f, out a, out b);
+			PointF from = Geometry.PointAt(pts, atOrg ? f : 1 - f, out a, out b);
 			using (Matrix m = ArrowMatrix(tip, from))
 				DrawArrowPath(g, arrow, m, pen.Color.A != 0 ? pen : null, fill);
 		}
@@ -490,35 +490,6 @@ namespace Norritia.Flow
 				path.AddLine(cur, b);
 			}
 			return path;
-		}
-
-		/// <summary>Length of a polyline</summary>
-		private static float Length(PointF[] pts)
-		{
-			float total = 0;
-			for (int i = 1; i < pts.Length; i++)
-				total += Geometry.Distance(pts[i - 1], pts[i]);
-			return total;
-		}
-
-		/// <summary>The point at a fraction of the length of a polyline, and the segment a-b it lies on</summary>
-		private static PointF PointAt(PointF[] pts, float fraction, out PointF a, out PointF b)
-		{
-			float rest = Length(pts) * fraction;
-			for (int i = 1; i < pts.Length; i++)
-			{
-				a = pts[i - 1];
-				b = pts[i];
-				float len = Geometry.Distance(a, b);
-				if (rest <= len && len > 0 || i == pts.Length - 1)
-				{
-					float t = len > 0 ? Math.Min(1, rest / len) : 1;
-					return new PointF(a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t);
-				}
-				rest -= len;
-			}
-			a = b = pts[0];
-			return a;
 		}
 
 		#endregion

@@ -118,7 +118,8 @@ namespace Norritia.Flow
 			Node node = owner as Node;
 			if (node != null)
 				return node.Location;
-			return Geometry.PointAt(((Link)owner).GetPathPoints(), anchorPositionOnLink);
+			PointF a, b;
+			return Geometry.PointAt(((Link)owner).GetPathPoints(), anchorPositionOnLink, out a, out b);
 		}
 
 		internal override void OnBoundsChanged(PointF oldLocation)

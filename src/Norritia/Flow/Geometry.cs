@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 
 namespace Norritia.Flow
@@ -44,26 +43,33 @@ namespace Norritia.Flow
 			return Distance(p, new PointF(a.X + t * dx, a.Y + t * dy));
 		}
 
-		/// <summary>The point at a fraction (0 to 1) of the length of a polyline</summary>
-		internal static PointF PointAt(IList<PointF> pts, float fraction)
+		/// <summary>Length of a polyline</summary>
+		internal static float Length(PointF[] pts)
 		{
-			if (pts.Count == 0)
-				return PointF.Empty;
 			float total = 0;
-			for (int i = 1; i < pts.Count; i++)
+			for (int i = 1; i < pts.Length; i++)
 				total += Distance(pts[i - 1], pts[i]);
-			float rest = total * Math.Max(0, Math.Min(1, fraction));
-			for (int i = 1; i < pts.Count; i++)
+			return total;
+		}
+
+		/// <summary>The point at a fraction (0 to 1) of the length of a polyline, and the segment a-b it lies on</summary>
+		internal static PointF PointAt(PointF[] pts, float fraction, out PointF a, out PointF b)
+		{
+			float rest = Length(pts) * Math.Max(0, Math.Min(1, fraction));
+			for (int i = 1; i < pts.Length; i++)
 			{
-				float len = Distance(pts[i - 1], pts[i]);
-				if (rest <= len && len > 0)
+				a = pts[i - 1];
+				b = pts[i];
+				float len = Distance(a, b);
+				if (rest <= len && len > 0 || i == pts.Length - 1)
 				{
-					float t = rest / len;
-					return new PointF(pts[i - 1].X + (pts[i].X - pts[i - 1].X) * t, pts[i - 1].Y + (pts[i].Y - pts[i - 1].Y) * t);
+					float t = len > 0 ? Math.Min(1, rest / len) : 1;
+					return new PointF(a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t);
 				}
 				rest -= len;
 			}
-			return pts[pts.Count - 1];
+			a = b = pts.Length > 0 ? pts[0] : PointF.Empty;
+			return a;
 		}
 
 		/// <summary>Centre of a rectangle</summary>

@@ -249,7 +249,7 @@ namespace Norritia.Flow
 		}
 
 		/// <summary>Gets the points of the drawn line, curves flattened</summary>
-		internal virtual PointF[] GetPathPoints()
+		internal PointF[] GetPathPoints()
 		{
 			return AddFlow.GetLinePoints(lineStyle, points.Raw, roundedCornerSize);
 		}
