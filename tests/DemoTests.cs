@@ -59,5 +59,26 @@ namespace Tests
 				Assert.False(af.TaskManager.CanUndo);
 			}
 		}
+
+		/// <summary>Del and Ctrl+Z act on the diagram as it is, whatever the Edit menu showed when it last opened</summary>
+		[Fact]
+		public void EditKeysActWithoutTheMenuOpened()
+		{
+			using (demo.Mainform form = new demo.Mainform())
+			{
+				form.Show();
+				TreeView tree = (TreeView)typeof(demo.Mainform).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+				tree.SelectedNode = tree.Nodes.Find("Our first program", true).Single();
+				Application.DoEvents();
+				AddFlow af = (AddFlow)typeof(demo.Mainform).GetField("addflow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+				typeof(demo.Mainform).GetMethod("MenuItemEdit_Popup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+				af.Items.OfType<Node>().First().IsSelected = true;
+				MethodInfo processCmdKey = typeof(demo.Mainform).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance);
+				Assert.True((bool)processCmdKey.Invoke(form, new object[] { new Message(), Keys.Delete }));
+				Assert.Equal(2, af.Items.OfType<Node>().Count());
+				Assert.True((bool)processCmdKey.Invoke(form, new object[] { new Message(), Keys.Control | Keys.Z }));
+				Assert.Equal(3, af.Items.OfType<Node>().Count());
+			}
+		}
 	}
 }

@@ -144,7 +144,7 @@ public class Mainform : System.Windows.Forms.Form
         dlg.Title = "Export as Image";
         dlg.DefaultExt = ".wmf" ;
         dlg.AddExtension = true;
-        dlg.Filter = "Bitmap format(*.bmp)|*.bmp|Enhanced Windows metafile format (*.emf)|*.emf|Exchangeable Image File (*exif)|*.exif|Graphics Interchange Format (*.gif)|*.gif|Windows icon format (*.ico)|*.ico|Joint Photographic Experts Group format(*.jpeg)|*.jpeg|W3C Portable Network Graphics format (*png)|*png|Tag Image File Format (*tiff)|*tiff|Windows metafile format (*.wmf)|*.wmf";
+        dlg.Filter = "Bitmap format(*.bmp)|*.bmp|Enhanced Windows metafile format (*.emf)|*.emf|Exchangeable Image File (*exif)|*.exif|Graphics Interchange Format (*.gif)|*.gif|Windows icon format (*.ico)|*.ico|Joint Photographic Experts Group format(*.jpeg)|*.jpeg|W3C Portable Network Graphics format (*.png)|*.png|Tag Image File Format (*.tiff)|*.tiff|Windows metafile format (*.wmf)|*.wmf";
         if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
             Metafile metafile = addflow.ExportMetafile(false, true, true);
@@ -231,6 +231,18 @@ public class Mainform : System.Windows.Forms.Form
          MenuItemEditZOrderBack.Enabled = AreSelItems;
          MenuItemEditZOrderFront.Enabled = AreSelItems;
          MenuItemEditExportAsMetafile.Enabled  = AreSelItems;
+    }
+
+    /// <summary>
+    /// Sets the Edit items' state before one of their shortcuts is handled, as Windows does by
+    /// raising Popup first; Mono's MainMenu does not.
+    /// </summary>
+    protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+    {
+         foreach (MenuItem item in MenuItemEdit.MenuItems)
+             if ((Keys)item.Shortcut == keyData)
+                 MenuItemEdit_Popup(MenuItemEdit, EventArgs.Empty);
+         return base.ProcessCmdKey(ref msg, keyData);
     }
 
     private void MenuItemEditUndo_Click(object sender, System.EventArgs e)

@@ -467,7 +467,7 @@ namespace demo
             this.tableLayoutPanel.Controls.Add(this.buttonAllItems, 0, 1);
             this.tableLayoutPanel.Controls.Add(this.buttonAllSelectedItems, 3, 1);
             this.tableLayoutPanel.Controls.Add(this.buttonAllLinks, 1, 1);
-            this.tableLayoutPanel.Controls.Add(this.buttonAllNodes, 0, 1);
+            this.tableLayoutPanel.Controls.Add(this.buttonAllNodes, 2, 1);
             this.tableLayoutPanel.Controls.Add(this.buttonReset, 6, 0);
             this.tableLayoutPanel.Controls.Add(this.buttonInLinks, 5, 0);
             this.tableLayoutPanel.Controls.Add(this.buttonOutLinks, 4, 0);

@@ -277,7 +277,7 @@ namespace Norritia.Flow
 			tipTimer.Stop();
 			Point p = PointToClient(MousePosition);
 			if (tipItem != null && tipItem.AddFlow == this && drag == MouseDrag.None && ClientRectangle.Contains(p))
-				toolTip.Show(tipItem.Tooltip, this, p.X, p.Y + Cursor.Size.Height, toolTip.AutoPopDelay);
+				toolTip.Show(tipItem.Tooltip, this, p.X, p.Y + SystemInformation.CursorSize.Height, toolTip.AutoPopDelay);
 		}
 
 		#endregion
