@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,6 +9,37 @@ namespace Tests
 {
 	public class DemoTests
 	{
+		/// <summary>
+		/// Runs the action and hands each modal form that it opens to answer, or closes it; returns
+		/// the type names of those forms in order
+		/// </summary>
+		internal static List<string> Dialogs(System.Action action, System.Action<Form> answer = null)
+		{
+			List<string> seen = new List<string>();
+			using (Timer timer = new Timer { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+					{
+						seen.Add(dialog.GetType().Name);
+						if (answer != null)
+							answer(dialog);
+						else
+							dialog.Close();
+					}
+				};
+				timer.Start();
+				action();
+			}
+			return seen;
+		}
+
+		private static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
 		/// <summary>Opens a sample by its key in the tree of the main window, as the user does</summary>
 		[Theory]
 		[InlineData("State diagram", 5, 12, 0)]
@@ -57,6 +89,46 @@ namespace Tests
 				Assert.Equal(links, af.Items.OfType<Link>().Count());
 				Assert.Equal(captions, af.Items.OfType<Caption>().Count());
 				Assert.False(af.TaskManager.CanUndo);
+			}
+		}
+
+		/// <summary>A layout button given an empty box says so in a message and leaves the diagram as it was</summary>
+		[Theory]
+		[InlineData("Hierarchic")]
+		[InlineData("Force directed")]
+		[InlineData("Tree")]
+		[InlineData("Series Parallel")]
+		public void LayoutButtonsReportAnEmptyBox(string sample)
+		{
+			using (demo.Mainform form = new demo.Mainform())
+			{
+				form.Show();
+				TreeView tree = (TreeView)Field(form, "treeView1");
+				tree.SelectedNode = tree.Nodes.Find(sample, true).Single();
+				Application.DoEvents();
+				Control panel = ((SplitContainer)Field(form, "splitContainer1")).Panel1.Controls[0];
+				((TextBox)Field(panel, "textBoxXMargin")).Text = "";
+				Assert.Equal(new[] { "MessageBoxForm" }, Dialogs(((Button)Field(panel, "buttonLayout")).PerformClick));
+				Assert.False(((AddFlow)Field(form, "addflow")).TaskManager.CanUndo);
+			}
+		}
+
+		/// <summary>File > Open first offers to save an edited diagram; Cancel keeps it</summary>
+		[Fact]
+		public void OpenAsksBeforeAnEditedDiagramIsReplaced()
+		{
+			using (demo.Mainform form = new demo.Mainform())
+			{
+				form.Show();
+				TreeView tree = (TreeView)Field(form, "treeView1");
+				tree.SelectedNode = tree.Nodes.Find("Our first program", true).Single();
+				Application.DoEvents();
+				AddFlow af = (AddFlow)Field(form, "addflow");
+				af.Items.OfType<Node>().First().IsSelected = true;
+				typeof(demo.Mainform).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new Message(), Keys.Delete });
+				MethodInfo open = typeof(demo.Mainform).GetMethod("MenuItemFileOpen_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+				Assert.Equal(new[] { "MessageBoxForm" }, Dialogs(() => open.Invoke(form, new object[] { null, null })));
+				Assert.Equal(2, af.Items.OfType<Node>().Count());
 			}
 		}
 

@@ -2,6 +2,9 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Norritia.Flow;
 using Norritia.PrnFlow;
 using Xunit;
@@ -86,6 +89,28 @@ namespace Tests
 			SizeF size = prn.GetPageSize(af);
 			Assert.Equal(w, size.Width, 0);
 			Assert.Equal(h, size.Height, 0);
+		}
+
+		/// <summary>Pages 2 to 3 of three print on two sheets (stubs/setup-printer.sh)</summary>
+		[Fact]
+		public void APageRangePrintsOnlyItsPages()
+		{
+			PageSettings page = new PrintDocument().DefaultPageSettings;
+			float w = (page.PaperSize.Width - page.Margins.Left - page.Margins.Right) * 0.96f;
+			AddFlow af = new AddFlow { PageUnit = GraphicsUnit.Pixel };
+			af.AddNode(new Node(0, 0, 10, 10, null, af));
+			af.AddNode(new Node(2.5f * w - 10, 0, 10, 10, null, af));
+			PrnFlow prn = new PrnFlow();
+			PreviewPrintController sheets = new PreviewPrintController();
+			((PrintDocument)typeof(PrnFlow).GetField("prndoc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(prn)).PrintController = sheets;
+			Tests.DemoTests.Dialogs(() => prn.Print(af), dialog =>
+			{
+				Control range = dialog.Controls.Cast<Control>().Single(c => c.Text == "Print range");
+				range.Controls.OfType<RadioButton>().Single(r => r.Text == "Pa&ges").Checked = true;
+				range.Controls.OfType<TextBox>().First().Text = "2";
+				dialog.AcceptButton.PerformClick();
+			});
+			Assert.Equal(2, sheets.GetPreviewPageInfo().Length);
 		}
 	}
 }

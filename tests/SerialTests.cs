@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -66,6 +67,30 @@ namespace Tests
 			Caption[] captions = copy.Items.OfType<Caption>().ToArray();
 			Assert.Same(nodes[1], captions[0].Owner);
 			Assert.Same(links[0], captions[1].Owner);
+		}
+
+		/// <summary>A file saved where the decimal separator is a comma reads back there</summary>
+		[Fact]
+		public void FractionsComeBackUnderACommaCulture()
+		{
+			Node a, b;
+			AddFlow af = ModelTests.Diagram(out a, out b);
+			a.Thickness = 1.5f;
+			af.AddLink(new Link(a, b, null, af) { RoundedCornerSize = 2.5f, JumpSize = 4.5f });
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				AddFlow copy = Load(Save(af, false), false);
+				Assert.Equal(1.5f, copy.Items.OfType<Node>().First().Thickness);
+				Link link = copy.Items.OfType<Link>().Single();
+				Assert.Equal(2.5f, link.RoundedCornerSize);
+				Assert.Equal(4.5f, link.JumpSize);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]

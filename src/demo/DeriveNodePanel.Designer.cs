@@ -100,6 +100,7 @@ namespace demo
 						mynode.Author = nodedata.TextBoxAuthor.Text;
 						mynode.Comment = nodedata.textBoxComment.Text;
 					}
+					nodedata.Dispose();
 				}
 			}
 		} //EnterCustomData()

@@ -184,25 +184,25 @@ namespace demo
         //========================================================================
         private void buttonLayout_Click(object sender, EventArgs e)
 		{
-			// float.Parse follows the current culture. "20" parses everywhere, but a value such as
-			// "2.5" depends on the decimal separator.
-			float xMargin = float.Parse(textBoxXMargin.Text);
-			float yMargin = float.Parse(textBoxYMargin.Text);
-			float vertexDistance = float.Parse(textBoxVertexDistance.Text);
-			bool animate = checkBoxAnimate.Checked;
-
 			// The layout's changes are bracketed as one TaskManager action under code 1002. Every
 			// BeginAction must be matched by the EndAction below.
 			addflow.TaskManager.BeginAction(1002);
 			try
 			{
+				// float.Parse follows the current culture. "20" parses everywhere, but a value such as
+				// "2.5" depends on the decimal separator.
+				float xMargin = float.Parse(textBoxXMargin.Text);
+				float yMargin = float.Parse(textBoxYMargin.Text);
+				float vertexDistance = float.Parse(textBoxVertexDistance.Text);
+				bool animate = checkBoxAnimate.Checked;
+
 				// Call the Symmetric layout of the Norritia.Flow.Layout.LayoutFlow static class
 				LayoutFlow.SymmetricLayout(addflow, vertexDistance, new SizeF(xMargin, yMargin), true, true, true, animate);
 			}
 			catch (Exception ex)
 			{
-				// Every exception from the layout is caught and shown as a message, not rethrown,
-				// so control always reaches EndAction.
+				// Every exception from the parsing or the layout is caught and shown as a message, not
+				// rethrown, so control always reaches EndAction.
 				MessageBox.Show(ex.Message);
 			}
 			addflow.TaskManager.EndAction();

@@ -159,6 +159,7 @@ namespace demo
 				Cost form = new Cost();
 				form.Link = (Link)item;
 				form.ShowDialog();
+				form.Dispose();
 			}
 		}
 
@@ -171,6 +172,7 @@ namespace demo
 			Cost form = new Cost();
 			form.Link = e.Link;
 			form.ShowDialog();
+			form.Dispose();
 		}
 
 		private void buttonReset_Click(object sender, EventArgs e)

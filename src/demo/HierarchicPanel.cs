@@ -130,21 +130,21 @@ namespace demo
 
 		private void buttonLayout_Click( object sender, EventArgs e )
 		{
-			// Parsing runs before BeginAction and outside the try, so empty or non-numeric text
-			// throws from this handler before any action is begun.
-			float xMargin        = float.Parse( textBoxXMargin        .Text );
-			float yMargin        = float.Parse( textBoxYMargin        .Text );
-			float vertexDistance = float.Parse( textBoxVertexDistance .Text );
-			float layerDistance  = float.Parse( textBoxLayerDistance  .Text );
-			int   layerWidth     = int.Parse  ( textBoxLayerWidth     .Text );
-			// The cast relies on the combo items being listed in the same order as the Orientation
-			// values. The constructor selects index 0, so the index is not -1 unless the selection
-			// is cleared.
-			var orientation = (Norritia.Flow.Layout.Orientation)comboBoxOrientation.SelectedIndex;
-
 			addflow.TaskManager.BeginAction( 1002 );
 			try
 			{
+				// Parsing runs inside the try, so empty or non-numeric text is shown by the catch
+				// below; the action then holds nothing and adds no undo step.
+				float xMargin        = float.Parse( textBoxXMargin        .Text );
+				float yMargin        = float.Parse( textBoxYMargin        .Text );
+				float vertexDistance = float.Parse( textBoxVertexDistance .Text );
+				float layerDistance  = float.Parse( textBoxLayerDistance  .Text );
+				int   layerWidth     = int.Parse  ( textBoxLayerWidth     .Text );
+				// The cast relies on the combo items being listed in the same order as the Orientation
+				// values. The constructor selects index 0, so the index is not -1 unless the selection
+				// is cleared.
+				var orientation = (Norritia.Flow.Layout.Orientation)comboBoxOrientation.SelectedIndex;
+
 				LayoutFlow.HierarchicLayout( 
 					addflow,
 					layerDistance,

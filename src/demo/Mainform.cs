@@ -116,6 +116,9 @@ public class Mainform : System.Windows.Forms.Form
 
     private void MenuItemFileOpen_Click(object sender, System.EventArgs e)
     {
+         // As for New, the user can save or cancel before the file replaces the diagram.
+         if (!OkToTrash(addflow))
+            return;
          OpenFileDialog dlg = new OpenFileDialog();
          dlg.InitialDirectory = Application.StartupPath;
          dlg.Filter= "AddFlow Diagrams(*.xml)|*.xml|All Files(*.*)|*.*";
@@ -164,7 +167,9 @@ public class Mainform : System.Windows.Forms.Form
                case 8: format = ImageFormat.Tiff; break;
                case 9: format = ImageFormat.Wmf; break;
             }
-            new Bitmap(metafile).Save(dlg.FileName, format);
+            using (Bitmap bitmap = new Bitmap(metafile))
+                bitmap.Save(dlg.FileName, format);
+            metafile.Dispose();
         }
     }
     
@@ -519,7 +524,7 @@ public class Mainform : System.Windows.Forms.Form
     /// <summary>
     /// Replaces the middle pane with the sample named by the tree key and points addflow at that
     /// sample's control. After this, the menus, printing and the property grid all work on the new
-    /// diagram. A name with no case leaves the pane empty and addflow unchanged.
+    /// diagram. A name with no case leaves the pane empty and addflow on the freed control.
     /// </summary>
     void DisplayAddFlow(string name)
     {
@@ -557,6 +562,10 @@ public class Mainform : System.Windows.Forms.Form
           TreePanel pan32;
           SeriesParallelPanel pan33;
 
+          // The sample shown so far is freed with its controls; disposing a control takes it out
+          // of the pane.
+          while (splitContainer1.Panel1.Controls.Count > 0)
+             splitContainer1.Panel1.Controls[0].Dispose();
           splitContainer1.Panel1.Controls.Clear();
 
           switch(name)
@@ -770,11 +779,13 @@ public class Mainform : System.Windows.Forms.Form
        // The control is cleared first so the file replaces the current diagram rather than being
        // merged into it.
        addflow.Clear();
-       FileStream file = new FileStream(fileName, FileMode.Open);
-       XmlTextReader reader = new XmlTextReader(file);
-       reader.XmlResolver = null;
-       Serial.XMLToFlow(reader, addflow);
-       file.Close();
+       using (FileStream file = new FileStream(fileName, FileMode.Open))
+       {
+          XmlTextReader reader = new XmlTextReader(file);
+          reader.XmlResolver = null;
+          Serial.XMLToFlow(reader, addflow);
+          file.Close();
+       }
        // The file name is recorded only after reading returns. If reading throws, the caption and
        // save path stay as they were.
        strFileName = fileName;
@@ -795,7 +806,7 @@ public class Mainform : System.Windows.Forms.Form
 
     /// <summary>
     /// Returns true only when a file was written. Cancel returns false, which lets OkToTrash abort
-    /// New.
+    /// New and Open.
     /// </summary>
     bool SaveFileDlg(AddFlow addflow)
     {

@@ -157,27 +157,27 @@ namespace demo
 
     private void buttonLayout_Click(object sender, EventArgs e)
 		{
-			// float.Parse follows the current culture's decimal separator. It runs before
-			// BeginAction, so bad text throws before any action is opened.
-			float xMargin = float.Parse(textBoxXMargin.Text);
-			float yMargin = float.Parse(textBoxYMargin.Text);
-
-			float guaranteedVertexDistance = float.Parse(textBoxVertexDistance.Text);
-			float layerDistance      = float.Parse(textBoxLayerDistance.Text);
-
-			float width  = float.Parse(textBoxVertexWidth.Text);
-			float height = float.Parse(textBoxVertexHeight.Text);
-
-			// The casts rely on the combo items staying in the same order as the enum members. An
-			// index of -1 would cast to a value with no item.
-			Norritia.Flow.Layout.Orientation spo = (Norritia.Flow.Layout.Orientation)comboBoxOrientation.SelectedIndex;
-			Norritia.Flow.Layout.SPDrawingStyle drawingStyle = (Norritia.Flow.Layout.SPDrawingStyle)comboBoxDrawingStyle.SelectedIndex;
-
-			// EndAction sits after the catch, so the action is closed whether or not the layout
-			// throws.
+			// EndAction sits after the catch, so the action is closed whether or not the parsing
+			// or the layout throws.
 			addflow.TaskManager.BeginAction(1002);
 			try
 			{
+				// float.Parse follows the current culture's decimal separator. Bad text throws here
+				// and is shown by the catch below.
+				float xMargin = float.Parse(textBoxXMargin.Text);
+				float yMargin = float.Parse(textBoxYMargin.Text);
+
+				float guaranteedVertexDistance = float.Parse(textBoxVertexDistance.Text);
+				float layerDistance      = float.Parse(textBoxLayerDistance.Text);
+
+				float width  = float.Parse(textBoxVertexWidth.Text);
+				float height = float.Parse(textBoxVertexHeight.Text);
+
+				// The casts rely on the combo items staying in the same order as the enum members. An
+				// index of -1 would cast to a value with no item.
+				Norritia.Flow.Layout.Orientation spo = (Norritia.Flow.Layout.Orientation)comboBoxOrientation.SelectedIndex;
+				Norritia.Flow.Layout.SPDrawingStyle drawingStyle = (Norritia.Flow.Layout.SPDrawingStyle)comboBoxDrawingStyle.SelectedIndex;
+
 				LayoutFlow.SeriesParallelLayout(addflow,
 				                                drawingStyle,
 				                                spo,

@@ -35,7 +35,7 @@ namespace demo
 			InitializeComponent();
 			Dock = DockStyle.Fill;
 
-			label1.Text = "In this diagram, all the links are Bezier links except the red one whose LineStyle is 'Spline'.";
+			label1.Text = "In this diagram, all the links are Bezier links except the orange one whose LineStyle is 'Spline'.";
 			label1.AutoSize = true;
 
 			CreateDiagram(addflow);

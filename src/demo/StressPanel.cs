@@ -123,8 +123,17 @@ namespace demo
 
 		private void buttonGo_Click(object sender, EventArgs e)
 		{
-			// Non-numeric text throws FormatException.
-			var n = int.Parse(textBoxNodes.Text);
+			// Non-numeric text throws FormatException, shown as a message.
+			int n;
+			try
+			{
+				n = int.Parse(textBoxNodes.Text);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+				return;
+			}
 			// A 10000 by 10000 area in points (PageUnit), with 20-point square nodes.
 			CreateRandomDiagram(AddFlow, n, 10000, 10000, 20);
 		}

@@ -183,20 +183,22 @@ namespace demo
 
         private void buttonLayout_Click(object sender, EventArgs e)
         {
-            // Parsing sits outside the try, so only exceptions from the layout itself reach the
-            // message box.
-            float xMargin = float.Parse(textBoxXMargin.Text);
-            float yMargin = float.Parse(textBoxYMargin.Text);
-            float vertexDistance = float.Parse(textBoxVertexDistance.Text);
-            float layerDistance = float.Parse(textBoxLayerDistance.Text);
-            // The casts rely on the combo items being listed in enum value order: North, East,
-            // South, West and Layered, Radial.
-            Norritia.Flow.Layout.Orientation orientation = (Norritia.Flow.Layout.Orientation)comboBoxOrientation.SelectedIndex;
-            TreeDrawingStyle drawingStyle = (TreeDrawingStyle)comboBoxDrawingStyle.SelectedIndex;
-            // The catch does not rethrow, so EndAction is reached even when the layout fails.
+            // The catch does not rethrow, so EndAction is reached even when the parsing or the
+            // layout fails.
             addflow.TaskManager.BeginAction(1002);
             try
             {
+                // Parsing sits inside the try, so bad text reaches the message box as the layout's
+                // exceptions do.
+                float xMargin = float.Parse(textBoxXMargin.Text);
+                float yMargin = float.Parse(textBoxYMargin.Text);
+                float vertexDistance = float.Parse(textBoxVertexDistance.Text);
+                float layerDistance = float.Parse(textBoxLayerDistance.Text);
+                // The casts rely on the combo items being listed in enum value order: North, East,
+                // South, West and Layered, Radial.
+                Norritia.Flow.Layout.Orientation orientation = (Norritia.Flow.Layout.Orientation)comboBoxOrientation.SelectedIndex;
+                TreeDrawingStyle drawingStyle = (TreeDrawingStyle)comboBoxDrawingStyle.SelectedIndex;
+
                 LayoutFlow.TreeLayout(addflow, layerDistance, vertexDistance, drawingStyle, orientation, new SizeF(xMargin, yMargin));
             }
             catch (Exception ex)

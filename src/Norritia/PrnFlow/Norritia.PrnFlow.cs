@@ -68,7 +68,7 @@ namespace Norritia.PrnFlow
 		[DllImport("Kernel32", CharSet=CharSet.Auto, SetLastError=true)]
 		private static extern int GetLocaleInfo(int lcid, int lctype, StringBuilder lcdata, int cchData);
 
-		private const int LOCALE_IMEASURE = 0;
+		private const int LOCALE_IMEASURE = 0x0D;
 
 		#region Constructors
 
@@ -94,6 +94,7 @@ namespace Norritia.PrnFlow
 		public void Print(Norritia.Flow.AddFlow addflow)
 		{
 			// flow is converted to a metafile for faster printing
+			if (this.metafile!=null) this.metafile.Dispose();
 			this.metafile = addflow.ExportMetafile(false, false, true, true); 
             if (this.fitToPage)
 			{
@@ -108,6 +109,7 @@ namespace Norritia.PrnFlow
 			else
 			{
 				this.pagesCount = this.GetPageCount(this.prndoc,this.metafile);
+				this.prndlg.AllowSomePages = true;
 				// ToPage is set before the dialog opens so the page range defaults to every tile
 				// of the current flow.
 				this.prndlg.PrinterSettings.ToPage = this.pagesCount;
@@ -163,6 +165,7 @@ namespace Norritia.PrnFlow
 		public void Preview(Norritia.Flow.AddFlow addflow)
 		{
 			// flow is converted to a metafile for faster printing
+			if (this.metafile!=null) this.metafile.Dispose();
 			this.metafile = addflow.ExportMetafile(false, false, true); 
 			if (!this.fitToPage)
 			{
@@ -213,6 +216,7 @@ namespace Norritia.PrnFlow
 		public int PageCount(Norritia.Flow.AddFlow addflow)
 		{
 			// flow is converted to a metafile for faster printing
+			if (this.metafile!=null) this.metafile.Dispose();
 			this.metafile = addflow.ExportMetafile(false, false, true, true); 
 			return this.GetPageCount(this.prndoc, this.metafile);
 		}
@@ -229,6 +233,7 @@ namespace Norritia.PrnFlow
 		public int GetHorzVertPageCount(Norritia.Flow.AddFlow addflow, ref int horzPages, ref int vertPages)
 		{
 			// flow is converted to a metafile for faster printing
+			if (this.metafile!=null) this.metafile.Dispose();
 			this.metafile = addflow.ExportMetafile(false, false, true); 
 			int pageCount= this.GetPageCount(this.prndoc, this.metafile);
 			horzPages=this.horzPagesCount;
@@ -245,6 +250,7 @@ namespace Norritia.PrnFlow
 		public SizeF GetPageSize(Norritia.Flow.AddFlow addflow)
 		{
 			// flow is converted to a metafile for faster printing
+			if (this.metafile!=null) this.metafile.Dispose();
 			this.metafile = addflow.ExportMetafile(false, false, true, true); 
 			return this.GetPageSize(this.prndoc,this.metafile);
 		}
@@ -304,6 +310,7 @@ namespace Norritia.PrnFlow
 				Pen penDash = new Pen(Color.Black);
 				penDash.DashStyle=System.Drawing.Drawing2D.DashStyle.Dash;
 				grfx.DrawRectangle(penDash, rci);
+				penDash.Dispose();
 				ppea.HasMorePages=false;
 			}
 			else
@@ -312,7 +319,7 @@ namespace Norritia.PrnFlow
 				float yDpiPrinter=this.metafile.GetMetafileHeader().DpiY; // dots per inch
 
 				// Pages before the chosen start are still counted and advance the offsets, but
-				// nothing is drawn on them.
+				// nothing is drawn for them.
 				if (this.pageNumber>=this.startPageNumber)
 				{
 					Graphics grfx = ppea.Graphics;
@@ -346,6 +353,7 @@ namespace Norritia.PrnFlow
 					Pen penDash = new Pen(Color.Black);
 					penDash.DashStyle=System.Drawing.Drawing2D.DashStyle.Dash;
 					grfx.DrawRectangle(penDash, rci);
+					penDash.Dispose();
 					// the following line draw's the page number in the footer
 					StringFormat strfmt = new StringFormat();
 					strfmt.Alignment = StringAlignment.Center;
@@ -355,6 +363,8 @@ namespace Norritia.PrnFlow
 					float k = PrnFlow.ToPoints(grfx);
 					grfx.DrawString(str, fontArial, Brushes.Black, (rci.Left+rci.Width/2)*k, (rci.Bottom+4)*k, strfmt);
 					grfx.Restore(state);
+					strfmt.Dispose();
+					fontArial.Dispose();
 				}
 
 				this.pageNumber++;
@@ -377,6 +387,9 @@ namespace Norritia.PrnFlow
 						this.xOffsetPrint=0.0f;
 						this.yOffsetPrint+=ppea.MarginBounds.Height;
 					}
+					// A tile before the chosen start takes no sheet: the next tile goes on this one.
+					if (this.pageNumber<=this.startPageNumber)
+						this.OnPrintPage(obj, ppea);
 				}
 				else
 				{

@@ -232,7 +232,7 @@ namespace Norritia.XMLFlow
 
             // Thickness
             if (dnp.Thickness != 1)
-                tw.WriteElementString("Thickness", dnp.Thickness.ToString());
+                tw.WriteElementString("Thickness", XmlConvert.ToString(dnp.Thickness));
 
             // Dash style
             if (dnp.DashStyle != DashStyle.Solid)
@@ -344,11 +344,11 @@ namespace Norritia.XMLFlow
             // Rounded corner.
             if (dlp.RoundedCornerSize != 0)
                 tw.WriteElementString("RoundedCornerSize",
-                    dlp.RoundedCornerSize.ToString());
+                    XmlConvert.ToString(dlp.RoundedCornerSize));
 
             // Jump size.
             if (dlp.JumpSize != 3)
-                tw.WriteElementString("JumpSize", dlp.JumpSize.ToString());
+                tw.WriteElementString("JumpSize", XmlConvert.ToString(dlp.JumpSize));
 
             // Back mode
             // Default.BackMode = BackMode.Normal
@@ -357,7 +357,7 @@ namespace Norritia.XMLFlow
 
             // Thickness
             if (dlp.Thickness != 1)
-                tw.WriteElementString("Thickness", dlp.Thickness.ToString());
+                tw.WriteElementString("Thickness", XmlConvert.ToString(dlp.Thickness));
 
             // Dash style
             if (dlp.DashStyle != DashStyle.Solid)
@@ -469,7 +469,7 @@ namespace Norritia.XMLFlow
 
             // Thickness
             if (dcp.Thickness != 1)
-                tw.WriteElementString("Thickness", dcp.Thickness.ToString());
+                tw.WriteElementString("Thickness", XmlConvert.ToString(dcp.Thickness));
 
             // Dash style
             if (dcp.DashStyle != DashStyle.Solid)
@@ -623,7 +623,7 @@ namespace Norritia.XMLFlow
 
             // Thickness
             if (node.Thickness != dnp.Thickness)
-                tw.WriteElementString("Thickness", node.Thickness.ToString());
+                tw.WriteElementString("Thickness", XmlConvert.ToString(node.Thickness));
 
             // Text and image margins
             if (node.ShouldSerializeTextMargin())
@@ -726,11 +726,11 @@ namespace Norritia.XMLFlow
             // Rounded corner.
             if (link.RoundedCornerSize != dlp.RoundedCornerSize)
                 tw.WriteElementString("RoundedCornerSize",
-                    link.RoundedCornerSize.ToString());
+                    XmlConvert.ToString(link.RoundedCornerSize));
 
             // Jump size.
             if (link.JumpSize != dlp.JumpSize)
-                tw.WriteElementString("JumpSize", link.JumpSize.ToString());
+                tw.WriteElementString("JumpSize", XmlConvert.ToString(link.JumpSize));
 
             // Back mode
             if (link.BackMode != dlp.BackMode)
@@ -742,7 +742,7 @@ namespace Norritia.XMLFlow
 
             // Thickness
             if (link.Thickness != dlp.Thickness)
-                tw.WriteElementString("Thickness", link.Thickness.ToString());
+                tw.WriteElementString("Thickness", XmlConvert.ToString(link.Thickness));
 
             // Shadow style
             if (link.ShadowStyle != dlp.ShadowStyle)
@@ -891,7 +891,7 @@ namespace Norritia.XMLFlow
 
             // Thickness
             if (caption.Thickness != dcp.Thickness)
-                tw.WriteElementString("Thickness", caption.Thickness.ToString());
+                tw.WriteElementString("Thickness", XmlConvert.ToString(caption.Thickness));
 
             // Text and image margins
             if (caption.ShouldSerializeTextMargin())
@@ -2467,6 +2467,7 @@ namespace Norritia.XMLFlow
                 memory.Write(buffer, 0, read);
                 read = tr.ReadBase64(buffer, 0, 1000);
             }
+            memory.Position = 0;
             return Image.FromStream(memory);
         }
     }
