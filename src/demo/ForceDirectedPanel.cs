@@ -25,8 +25,8 @@ namespace demo
         private Label label1;
         private AddFlow addflow;
         private Button buttonLayout;
-        private Label node2;
-        private Label node4;
+        private Label label2;
+        private Label label4;
         private TextBox textBoxXMargin;
         private TextBox textBoxYMargin;
         private TextBox textBoxVertexDistance;
@@ -241,11 +241,11 @@ namespace demo
             this.addflow = new Norritia.Flow.AddFlow();
             this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this.label1 = new System.Windows.Forms.Label();
-            this.node2 = new System.Windows.Forms.Label();
+            this.label2 = new System.Windows.Forms.Label();
             this.buttonLayout = new System.Windows.Forms.Button();
             this.textBoxXMargin = new System.Windows.Forms.TextBox();
             this.textBoxYMargin = new System.Windows.Forms.TextBox();
-            this.node4 = new System.Windows.Forms.Label();
+            this.label4 = new System.Windows.Forms.Label();
             this.textBoxVertexDistance = new System.Windows.Forms.TextBox();
             this.checkBoxAnimate = new System.Windows.Forms.CheckBox();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
@@ -313,11 +313,11 @@ namespace demo
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 90F));
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 137F));
             this.tableLayoutPanel.Controls.Add(this.label1, 0, 0);
-            this.tableLayoutPanel.Controls.Add(this.node2, 0, 1);
+            this.tableLayoutPanel.Controls.Add(this.label2, 0, 1);
             this.tableLayoutPanel.Controls.Add(this.buttonLayout, 6, 0);
             this.tableLayoutPanel.Controls.Add(this.textBoxXMargin, 1, 0);
             this.tableLayoutPanel.Controls.Add(this.textBoxYMargin, 1, 1);
-            this.tableLayoutPanel.Controls.Add(this.node4, 2, 0);
+            this.tableLayoutPanel.Controls.Add(this.label4, 2, 0);
             this.tableLayoutPanel.Controls.Add(this.textBoxVertexDistance, 3, 0);
             this.tableLayoutPanel.Controls.Add(this.checkBoxAnimate, 4, 0);
             this.tableLayoutPanel.Location = new System.Drawing.Point(3, 3);
@@ -338,15 +338,15 @@ namespace demo
             this.label1.TabIndex = 0;
             this.label1.Text = "xMargin";
             // 
-            // node2
+            // label2
             // 
-            this.node2.Anchor = System.Windows.Forms.AnchorStyles.None;
-            this.node2.AutoSize = true;
-            this.node2.Location = new System.Drawing.Point(8, 38);
-            this.node2.Name = "node2";
-            this.node2.Size = new System.Drawing.Size(44, 13);
-            this.node2.TabIndex = 2;
-            this.node2.Text = "yMargin";
+            this.label2.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.label2.AutoSize = true;
+            this.label2.Location = new System.Drawing.Point(8, 38);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(44, 13);
+            this.label2.TabIndex = 2;
+            this.label2.Text = "yMargin";
             // 
             // buttonLayout
             // 
@@ -373,15 +373,15 @@ namespace demo
             this.textBoxYMargin.Size = new System.Drawing.Size(44, 20);
             this.textBoxYMargin.TabIndex = 8;
             // 
-            // node4
+            // label4
             // 
-            this.node4.Anchor = System.Windows.Forms.AnchorStyles.None;
-            this.node4.AutoSize = true;
-            this.node4.Location = new System.Drawing.Point(114, 8);
-            this.node4.Name = "node4";
-            this.node4.Size = new System.Drawing.Size(82, 13);
-            this.node4.TabIndex = 4;
-            this.node4.Text = "Vertex Distance";
+            this.label4.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.label4.AutoSize = true;
+            this.label4.Location = new System.Drawing.Point(114, 8);
+            this.label4.Name = "label4";
+            this.label4.Size = new System.Drawing.Size(82, 13);
+            this.label4.TabIndex = 4;
+            this.label4.Text = "Vertex Distance";
             // 
             // textBoxVertexDistance
             // 

@@ -33,18 +33,18 @@ namespace demo
             this.addflow = new Norritia.Flow.AddFlow();
             this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this.textBoxNodeSizeRatio = new System.Windows.Forms.TextBox();
-            this.node5 = new System.Windows.Forms.Label();
+            this.label5 = new System.Windows.Forms.Label();
             this.textBoxYGrid = new System.Windows.Forms.TextBox();
             this.textBoxXGrid = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.node2 = new System.Windows.Forms.Label();
+            this.label2 = new System.Windows.Forms.Label();
             this.buttonLayout = new System.Windows.Forms.Button();
-            this.node6 = new System.Windows.Forms.Label();
+            this.label6 = new System.Windows.Forms.Label();
             this.textBoxXMargin = new System.Windows.Forms.TextBox();
             this.textBoxYMargin = new System.Windows.Forms.TextBox();
             this.comboBoxOrientation = new System.Windows.Forms.ComboBox();
-            this.node3 = new System.Windows.Forms.Label();
-            this.node4 = new System.Windows.Forms.Label();
+            this.label3 = new System.Windows.Forms.Label();
+            this.label4 = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
@@ -99,18 +99,18 @@ namespace demo
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 90F));
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 137F));
             this.tableLayoutPanel.Controls.Add(this.textBoxNodeSizeRatio, 5, 1);
-            this.tableLayoutPanel.Controls.Add(this.node5, 4, 1);
+            this.tableLayoutPanel.Controls.Add(this.label5, 4, 1);
             this.tableLayoutPanel.Controls.Add(this.textBoxYGrid, 3, 1);
             this.tableLayoutPanel.Controls.Add(this.textBoxXGrid, 3, 0);
             this.tableLayoutPanel.Controls.Add(this.label1, 0, 0);
-            this.tableLayoutPanel.Controls.Add(this.node2, 0, 1);
+            this.tableLayoutPanel.Controls.Add(this.label2, 0, 1);
             this.tableLayoutPanel.Controls.Add(this.buttonLayout, 6, 0);
-            this.tableLayoutPanel.Controls.Add(this.node6, 4, 0);
+            this.tableLayoutPanel.Controls.Add(this.label6, 4, 0);
             this.tableLayoutPanel.Controls.Add(this.textBoxXMargin, 1, 0);
             this.tableLayoutPanel.Controls.Add(this.textBoxYMargin, 1, 1);
             this.tableLayoutPanel.Controls.Add(this.comboBoxOrientation, 5, 0);
-            this.tableLayoutPanel.Controls.Add(this.node3, 2, 0);
-            this.tableLayoutPanel.Controls.Add(this.node4, 2, 1);
+            this.tableLayoutPanel.Controls.Add(this.label3, 2, 0);
+            this.tableLayoutPanel.Controls.Add(this.label4, 2, 1);
             this.tableLayoutPanel.Location = new System.Drawing.Point(3, 3);
             this.tableLayoutPanel.Name = "tableLayoutPanel";
             this.tableLayoutPanel.RowCount = 2;
@@ -126,15 +126,15 @@ namespace demo
             this.textBoxNodeSizeRatio.Size = new System.Drawing.Size(44, 20);
             this.textBoxNodeSizeRatio.TabIndex = 18;
             // 
-            // node5
+            // label5
             // 
-            this.node5.Anchor = System.Windows.Forms.AnchorStyles.None;
-            this.node5.AutoSize = true;
-            this.node5.Location = new System.Drawing.Point(256, 38);
-            this.node5.Name = "node5";
-            this.node5.Size = new System.Drawing.Size(77, 13);
-            this.node5.TabIndex = 17;
-            this.node5.Text = "Node size ratio";
+            this.label5.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.label5.AutoSize = true;
+            this.label5.Location = new System.Drawing.Point(256, 38);
+            this.label5.Name = "label5";
+            this.label5.Size = new System.Drawing.Size(77, 13);
+            this.label5.TabIndex = 17;
+            this.label5.Text = "Node size ratio";
             // 
             // textBoxYGrid
             // 
@@ -160,15 +160,15 @@ namespace demo
             this.label1.TabIndex = 0;
             this.label1.Text = "xMargin";
             // 
-            // node2
+            // label2
             // 
-            this.node2.Anchor = System.Windows.Forms.AnchorStyles.None;
-            this.node2.AutoSize = true;
-            this.node2.Location = new System.Drawing.Point(8, 38);
-            this.node2.Name = "node2";
-            this.node2.Size = new System.Drawing.Size(44, 13);
-            this.node2.TabIndex = 2;
-            this.node2.Text = "yMargin";
+            this.label2.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.label2.AutoSize = true;
+            this.label2.Location = new System.Drawing.Point(8, 38);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(44, 13);
+            this.label2.TabIndex = 2;
+            this.label2.Text = "yMargin";
             // 
             // buttonLayout
             // 
@@ -181,15 +181,15 @@ namespace demo
             this.buttonLayout.UseVisualStyleBackColor = true;
             this.buttonLayout.Click += new System.EventHandler(this.buttonLayout_Click);
             // 
-            // node6
+            // label6
             // 
-            this.node6.Anchor = System.Windows.Forms.AnchorStyles.None;
-            this.node6.AutoSize = true;
-            this.node6.Location = new System.Drawing.Point(266, 8);
-            this.node6.Name = "node6";
-            this.node6.Size = new System.Drawing.Size(58, 13);
-            this.node6.TabIndex = 6;
-            this.node6.Text = "Orientation";
+            this.label6.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.label6.AutoSize = true;
+            this.label6.Location = new System.Drawing.Point(266, 8);
+            this.label6.Name = "label6";
+            this.label6.Size = new System.Drawing.Size(58, 13);
+            this.label6.TabIndex = 6;
+            this.label6.Text = "Orientation";
             // 
             // textBoxXMargin
             // 
@@ -218,25 +218,25 @@ namespace demo
             this.comboBoxOrientation.Size = new System.Drawing.Size(84, 21);
             this.comboBoxOrientation.TabIndex = 12;
             // 
-            // node3
+            // label3
             // 
-            this.node3.Anchor = System.Windows.Forms.AnchorStyles.None;
-            this.node3.AutoSize = true;
-            this.node3.Location = new System.Drawing.Point(139, 8);
-            this.node3.Name = "node3";
-            this.node3.Size = new System.Drawing.Size(31, 13);
-            this.node3.TabIndex = 13;
-            this.node3.Text = "xGrid";
+            this.label3.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.label3.AutoSize = true;
+            this.label3.Location = new System.Drawing.Point(139, 8);
+            this.label3.Name = "label3";
+            this.label3.Size = new System.Drawing.Size(31, 13);
+            this.label3.TabIndex = 13;
+            this.label3.Text = "xGrid";
             // 
-            // node4
+            // label4
             // 
-            this.node4.Anchor = System.Windows.Forms.AnchorStyles.None;
-            this.node4.AutoSize = true;
-            this.node4.Location = new System.Drawing.Point(139, 38);
-            this.node4.Name = "node4";
-            this.node4.Size = new System.Drawing.Size(31, 13);
-            this.node4.TabIndex = 14;
-            this.node4.Text = "yGrid";
+            this.label4.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.label4.AutoSize = true;
+            this.label4.Location = new System.Drawing.Point(139, 38);
+            this.label4.Name = "label4";
+            this.label4.Size = new System.Drawing.Size(31, 13);
+            this.label4.TabIndex = 14;
+            this.label4.Text = "yGrid";
             // 
             // OrthogonalPanel
             // 
@@ -262,17 +262,17 @@ namespace demo
         private System.Windows.Forms.Label label1;
         private Norritia.Flow.AddFlow addflow;
         private System.Windows.Forms.Button buttonLayout;
-        private System.Windows.Forms.Label node2;
-        private System.Windows.Forms.Label node6;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label label6;
         private System.Windows.Forms.TextBox textBoxXMargin;
         private System.Windows.Forms.TextBox textBoxYMargin;
         private System.Windows.Forms.ComboBox comboBoxOrientation;
         private System.Windows.Forms.TextBox textBoxNodeSizeRatio;
-        private System.Windows.Forms.Label node5;
+        private System.Windows.Forms.Label label5;
         private System.Windows.Forms.TextBox textBoxYGrid;
         private System.Windows.Forms.TextBox textBoxXGrid;
-        private System.Windows.Forms.Label node3;
-        private System.Windows.Forms.Label node4;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label label4;
 
     }
 }

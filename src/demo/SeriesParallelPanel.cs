@@ -19,19 +19,19 @@ namespace demo
 		private Norritia.Flow.AddFlow addflow;
 		private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
 		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.Label node2;
+		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.TextBox textBoxXMargin;
 		private System.Windows.Forms.TextBox textBoxYMargin;
-		private System.Windows.Forms.Label node3;
+		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.TextBox textBoxVertexWidth;
 		private System.Windows.Forms.TextBox textBoxVertexHeight;
-		private System.Windows.Forms.Label node5;
-		private System.Windows.Forms.Label node4;
-		private System.Windows.Forms.Label node6;
+		private System.Windows.Forms.Label label5;
+		private System.Windows.Forms.Label label4;
+		private System.Windows.Forms.Label label6;
 		private System.Windows.Forms.ComboBox comboBoxOrientation;
 		private System.Windows.Forms.ComboBox comboBoxDrawingStyle;
-		private System.Windows.Forms.Label node7;
-		private System.Windows.Forms.Label node8;
+		private System.Windows.Forms.Label label7;
+		private System.Windows.Forms.Label label8;
 		private System.Windows.Forms.TextBox textBoxLayerDistance;
 		private System.Windows.Forms.TextBox textBoxVertexDistance;
 		private System.Windows.Forms.Button buttonLayout;
@@ -221,20 +221,20 @@ namespace demo
 			this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
 			this.buttonLayout = new System.Windows.Forms.Button();
 			this.textBoxLayerDistance = new System.Windows.Forms.TextBox();
-			this.node7 = new System.Windows.Forms.Label();
+			this.label7 = new System.Windows.Forms.Label();
 			this.comboBoxOrientation = new System.Windows.Forms.ComboBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.textBoxXMargin = new System.Windows.Forms.TextBox();
-			this.node3 = new System.Windows.Forms.Label();
-			this.node2 = new System.Windows.Forms.Label();
+			this.label3 = new System.Windows.Forms.Label();
+			this.label2 = new System.Windows.Forms.Label();
 			this.textBoxVertexWidth = new System.Windows.Forms.TextBox();
 			this.textBoxVertexHeight = new System.Windows.Forms.TextBox();
-			this.node5 = new System.Windows.Forms.Label();
-			this.node4 = new System.Windows.Forms.Label();
+			this.label5 = new System.Windows.Forms.Label();
+			this.label4 = new System.Windows.Forms.Label();
 			this.textBoxYMargin = new System.Windows.Forms.TextBox();
-			this.node6 = new System.Windows.Forms.Label();
+			this.label6 = new System.Windows.Forms.Label();
 			this.comboBoxDrawingStyle = new System.Windows.Forms.ComboBox();
-			this.node8 = new System.Windows.Forms.Label();
+			this.label8 = new System.Windows.Forms.Label();
 			this.textBoxVertexDistance = new System.Windows.Forms.TextBox();
 			((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
 			this.splitContainer1.Panel1.SuspendLayout();
@@ -285,20 +285,20 @@ namespace demo
 			this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 142F));
 			this.tableLayoutPanel1.Controls.Add(this.buttonLayout, 8, 0);
 			this.tableLayoutPanel1.Controls.Add(this.textBoxLayerDistance, 7, 0);
-			this.tableLayoutPanel1.Controls.Add(this.node7, 6, 0);
+			this.tableLayoutPanel1.Controls.Add(this.label7, 6, 0);
 			this.tableLayoutPanel1.Controls.Add(this.comboBoxOrientation, 5, 0);
 			this.tableLayoutPanel1.Controls.Add(this.label1, 0, 0);
 			this.tableLayoutPanel1.Controls.Add(this.textBoxXMargin, 1, 0);
-			this.tableLayoutPanel1.Controls.Add(this.node3, 2, 0);
-			this.tableLayoutPanel1.Controls.Add(this.node2, 0, 1);
+			this.tableLayoutPanel1.Controls.Add(this.label3, 2, 0);
+			this.tableLayoutPanel1.Controls.Add(this.label2, 0, 1);
 			this.tableLayoutPanel1.Controls.Add(this.textBoxVertexWidth, 3, 0);
 			this.tableLayoutPanel1.Controls.Add(this.textBoxVertexHeight, 3, 1);
-			this.tableLayoutPanel1.Controls.Add(this.node5, 4, 0);
-			this.tableLayoutPanel1.Controls.Add(this.node4, 2, 1);
+			this.tableLayoutPanel1.Controls.Add(this.label5, 4, 0);
+			this.tableLayoutPanel1.Controls.Add(this.label4, 2, 1);
 			this.tableLayoutPanel1.Controls.Add(this.textBoxYMargin, 1, 1);
-			this.tableLayoutPanel1.Controls.Add(this.node6, 4, 1);
+			this.tableLayoutPanel1.Controls.Add(this.label6, 4, 1);
 			this.tableLayoutPanel1.Controls.Add(this.comboBoxDrawingStyle, 5, 1);
-			this.tableLayoutPanel1.Controls.Add(this.node8, 6, 1);
+			this.tableLayoutPanel1.Controls.Add(this.label8, 6, 1);
 			this.tableLayoutPanel1.Controls.Add(this.textBoxVertexDistance, 7, 1);
 			this.tableLayoutPanel1.Location = new System.Drawing.Point(3, 3);
 			this.tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -327,15 +327,15 @@ namespace demo
 			this.textBoxLayerDistance.Size = new System.Drawing.Size(44, 20);
 			this.textBoxLayerDistance.TabIndex = 20;
 			// 
-			// node7
+			// label7
 			// 
-			this.node7.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.node7.AutoSize = true;
-			this.node7.Location = new System.Drawing.Point(463, 8);
-			this.node7.Name = "node7";
-			this.node7.Size = new System.Drawing.Size(78, 13);
-			this.node7.TabIndex = 18;
-			this.node7.Text = "Layer Distance";
+			this.label7.Anchor = System.Windows.Forms.AnchorStyles.None;
+			this.label7.AutoSize = true;
+			this.label7.Location = new System.Drawing.Point(463, 8);
+			this.label7.Name = "label7";
+			this.label7.Size = new System.Drawing.Size(78, 13);
+			this.label7.TabIndex = 18;
+			this.label7.Text = "Layer Distance";
 			// 
 			// comboBoxOrientation
 			// 
@@ -367,25 +367,25 @@ namespace demo
 			this.textBoxXMargin.Size = new System.Drawing.Size(44, 20);
 			this.textBoxXMargin.TabIndex = 8;
 			// 
-			// node3
+			// label3
 			// 
-			this.node3.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.node3.AutoSize = true;
-			this.node3.Location = new System.Drawing.Point(107, 8);
-			this.node3.Name = "node3";
-			this.node3.Size = new System.Drawing.Size(65, 13);
-			this.node3.TabIndex = 10;
-			this.node3.Text = "Vertex width";
+			this.label3.Anchor = System.Windows.Forms.AnchorStyles.None;
+			this.label3.AutoSize = true;
+			this.label3.Location = new System.Drawing.Point(107, 8);
+			this.label3.Name = "label3";
+			this.label3.Size = new System.Drawing.Size(65, 13);
+			this.label3.TabIndex = 10;
+			this.label3.Text = "Vertex width";
 			// 
-			// node2
+			// label2
 			// 
-			this.node2.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.node2.AutoSize = true;
-			this.node2.Location = new System.Drawing.Point(3, 38);
-			this.node2.Name = "node2";
-			this.node2.Size = new System.Drawing.Size(44, 13);
-			this.node2.TabIndex = 3;
-			this.node2.Text = "yMargin";
+			this.label2.Anchor = System.Windows.Forms.AnchorStyles.None;
+			this.label2.AutoSize = true;
+			this.label2.Location = new System.Drawing.Point(3, 38);
+			this.label2.Name = "label2";
+			this.label2.Size = new System.Drawing.Size(44, 13);
+			this.label2.TabIndex = 3;
+			this.label2.Text = "yMargin";
 			// 
 			// textBoxVertexWidth
 			// 
@@ -401,25 +401,25 @@ namespace demo
 			this.textBoxVertexHeight.Size = new System.Drawing.Size(44, 20);
 			this.textBoxVertexHeight.TabIndex = 13;
 			// 
-			// node5
+			// label5
 			// 
-			this.node5.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.node5.AutoSize = true;
-			this.node5.Location = new System.Drawing.Point(239, 8);
-			this.node5.Name = "node5";
-			this.node5.Size = new System.Drawing.Size(58, 13);
-			this.node5.TabIndex = 14;
-			this.node5.Text = "Orientation";
+			this.label5.Anchor = System.Windows.Forms.AnchorStyles.None;
+			this.label5.AutoSize = true;
+			this.label5.Location = new System.Drawing.Point(239, 8);
+			this.label5.Name = "label5";
+			this.label5.Size = new System.Drawing.Size(58, 13);
+			this.label5.TabIndex = 14;
+			this.label5.Text = "Orientation";
 			// 
-			// node4
+			// label4
 			// 
-			this.node4.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.node4.AutoSize = true;
-			this.node4.Location = new System.Drawing.Point(105, 38);
-			this.node4.Name = "node4";
-			this.node4.Size = new System.Drawing.Size(69, 13);
-			this.node4.TabIndex = 11;
-			this.node4.Text = "Vertex height";
+			this.label4.Anchor = System.Windows.Forms.AnchorStyles.None;
+			this.label4.AutoSize = true;
+			this.label4.Location = new System.Drawing.Point(105, 38);
+			this.label4.Name = "label4";
+			this.label4.Size = new System.Drawing.Size(69, 13);
+			this.label4.TabIndex = 11;
+			this.label4.Text = "Vertex height";
 			// 
 			// textBoxYMargin
 			// 
@@ -428,15 +428,15 @@ namespace demo
 			this.textBoxYMargin.Size = new System.Drawing.Size(44, 20);
 			this.textBoxYMargin.TabIndex = 9;
 			// 
-			// node6
+			// label6
 			// 
-			this.node6.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.node6.AutoSize = true;
-			this.node6.Location = new System.Drawing.Point(233, 38);
-			this.node6.Name = "node6";
-			this.node6.Size = new System.Drawing.Size(70, 13);
-			this.node6.TabIndex = 15;
-			this.node6.Text = "Drawing style";
+			this.label6.Anchor = System.Windows.Forms.AnchorStyles.None;
+			this.label6.AutoSize = true;
+			this.label6.Location = new System.Drawing.Point(233, 38);
+			this.label6.Name = "label6";
+			this.label6.Size = new System.Drawing.Size(70, 13);
+			this.label6.TabIndex = 15;
+			this.label6.Text = "Drawing style";
 			// 
 			// comboBoxDrawingStyle
 			// 
@@ -450,15 +450,15 @@ namespace demo
 			this.comboBoxDrawingStyle.Size = new System.Drawing.Size(146, 21);
 			this.comboBoxDrawingStyle.TabIndex = 17;
 			// 
-			// node8
+			// label8
 			// 
-			this.node8.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.node8.AutoSize = true;
-			this.node8.Location = new System.Drawing.Point(461, 38);
-			this.node8.Name = "node8";
-			this.node8.Size = new System.Drawing.Size(82, 13);
-			this.node8.TabIndex = 19;
-			this.node8.Text = "Vertex Distance";
+			this.label8.Anchor = System.Windows.Forms.AnchorStyles.None;
+			this.label8.AutoSize = true;
+			this.label8.Location = new System.Drawing.Point(461, 38);
+			this.label8.Name = "label8";
+			this.label8.Size = new System.Drawing.Size(82, 13);
+			this.label8.TabIndex = 19;
+			this.label8.Text = "Vertex Distance";
 			// 
 			// textBoxVertexDistance
 			// 

@@ -19,7 +19,7 @@ namespace demo
 		private TableLayoutPanel tableLayoutPanel;
 		private Button buttonReset;
 		private Button buttonGo;
-		private Label node2;
+		private Label label2;
 		private TextBox textBoxNodes;
 		private Button buttonZoomAutofit;
 		private Button buttonNoZoom;
@@ -184,7 +184,7 @@ namespace demo
 			buttonZoomAutofit = new Button();
 			buttonReset = new Button();
 			buttonGo = new Button();
-			node2 = new Label();
+			label2 = new Label();
 			textBoxNodes = new TextBox();
 			addflow = new AddFlow();
 			((ISupportInitialize)(splitContainer1)).BeginInit();
@@ -237,7 +237,7 @@ namespace demo
 			tableLayoutPanel.Controls.Add(buttonZoomAutofit, 6, 0);
 			tableLayoutPanel.Controls.Add(buttonReset, 1, 0);
 			tableLayoutPanel.Controls.Add(buttonGo, 0, 0);
-			tableLayoutPanel.Controls.Add(node2, 3, 0);
+			tableLayoutPanel.Controls.Add(label2, 3, 0);
 			tableLayoutPanel.Controls.Add(textBoxNodes, 4, 0);
 			tableLayoutPanel.Location = new Point(3, 33);
 			tableLayoutPanel.Name = "tableLayoutPanel";
@@ -291,16 +291,16 @@ namespace demo
 			buttonGo.UseVisualStyleBackColor = true;
 			buttonGo.Click += new EventHandler(this.buttonGo_Click);
 			// 
-			// node2
+			// label2
 			// 
-			node2.Anchor = AnchorStyles.None;
-			node2.AutoSize = true;
-			node2.Location = new Point(341, 8);
-			node2.Margin = new Padding(3);
-			node2.Name = "node2";
-			node2.Size = new Size(88, 13);
-			node2.TabIndex = 9;
-			node2.Text = "Number of nodes";
+			label2.Anchor = AnchorStyles.None;
+			label2.AutoSize = true;
+			label2.Location = new Point(341, 8);
+			label2.Margin = new Padding(3);
+			label2.Name = "label2";
+			label2.Size = new Size(88, 13);
+			label2.TabIndex = 9;
+			label2.Text = "Number of nodes";
 			// 
 			// textBoxNodes
 			// 
