@@ -27,7 +27,7 @@ public class Mainform : System.Windows.Forms.Form
     private System.Windows.Forms.MenuItem MenuItemFileSave;
     private System.Windows.Forms.MenuItem MenuItemFileSaveAs;
     private System.Windows.Forms.MenuItem MenuItem1;
-    private System.Windows.Forms.MenuItem MenuFileSafeAsImage;
+    private System.Windows.Forms.MenuItem MenuFileSaveAsImage;
     private System.Windows.Forms.MenuItem MenuItemFileSeparator2;
     private System.Windows.Forms.MenuItem MenuItemFilePageSetup;
     private System.Windows.Forms.MenuItem MenuItemFilePrintPreview;
@@ -141,7 +141,7 @@ public class Mainform : System.Windows.Forms.Form
         SaveFileDlg(addflow);
     }
 
-    private void MenuFileSafeAsImage_Click(object sender, System.EventArgs e)
+    private void MenuFileSaveAsImage_Click(object sender, System.EventArgs e)
     {
         SaveFileDialog dlg = new SaveFileDialog();
         dlg.Title = "Export as Image";
@@ -218,9 +218,9 @@ public class Mainform : System.Windows.Forms.Form
 		 // The text is changed only while the item is enabled, so a disabled Undo or Redo keeps
 		 // the label it had last time.
 		 if (ItemList.MenuItems[1].Enabled)
-             ItemList.MenuItems[1].Text = "Redo " + ActionName(addflow.TaskManager.RedoCode); ;
+             ItemList.MenuItems[1].Text = "Redo " + ActionName(addflow.TaskManager.RedoCode);
 		 if (ItemList.MenuItems[0].Enabled)
-             ItemList.MenuItems[0].Text = "Undo " + ActionName(addflow.TaskManager.UndoCode); ;
+             ItemList.MenuItems[0].Text = "Undo " + ActionName(addflow.TaskManager.UndoCode);
 
 		 ItemList.MenuItems[3].Enabled = AreSelItems;
 		 ItemList.MenuItems[4].Enabled = AreSelItems;
@@ -946,7 +946,7 @@ public class Mainform : System.Windows.Forms.Form
     this.MenuItemFileSave = new System.Windows.Forms.MenuItem();
     this.MenuItemFileSaveAs = new System.Windows.Forms.MenuItem();
     this.MenuItem1 = new System.Windows.Forms.MenuItem();
-    this.MenuFileSafeAsImage = new System.Windows.Forms.MenuItem();
+    this.MenuFileSaveAsImage = new System.Windows.Forms.MenuItem();
     this.MenuItemFileSeparator2 = new System.Windows.Forms.MenuItem();
     this.MenuItemFilePageSetup = new System.Windows.Forms.MenuItem();
     this.MenuItemFilePrintPreview = new System.Windows.Forms.MenuItem();
@@ -1011,7 +1011,7 @@ public class Mainform : System.Windows.Forms.Form
                     this.MenuItemFileSave,
                     this.MenuItemFileSaveAs,
                     this.MenuItem1,
-                    this.MenuFileSafeAsImage,
+                    this.MenuFileSaveAsImage,
                     this.MenuItemFileSeparator2,
                     this.MenuItemFilePageSetup,
                     this.MenuItemFilePrintPreview,
@@ -1033,9 +1033,9 @@ public class Mainform : System.Windows.Forms.Form
         this.MenuItemFileSaveAs.Click += new System.EventHandler(this.MenuItemFileSaveAs_Click);
         this.MenuItem1.Index = 4;
         this.MenuItem1.Text = "-";
-        this.MenuFileSafeAsImage.Index = 5;
-        this.MenuFileSafeAsImage.Text = "Save As &Image...";
-        this.MenuFileSafeAsImage.Click += new System.EventHandler(this.MenuFileSafeAsImage_Click);
+        this.MenuFileSaveAsImage.Index = 5;
+        this.MenuFileSaveAsImage.Text = "Save As &Image...";
+        this.MenuFileSaveAsImage.Click += new System.EventHandler(this.MenuFileSaveAsImage_Click);
         this.MenuItemFileSeparator2.Index = 6;
         this.MenuItemFileSeparator2.Text = "-";
         this.MenuItemFilePageSetup.Index = 7;

@@ -97,9 +97,9 @@ namespace demo
 			Node d = AddNode(addflow, 600, 120, 120, 70, "Archive");
 			addflow.AddLink(new Link(a, b, null, addflow));
 			addflow.AddLink(new Link(b, c, null, addflow));
-			Link ad = new Link(a, c, null, addflow);
-			ad.AddPoint(new PointF(100, 235));
-			addflow.AddLink(ad);
+			Link ac = new Link(a, c, null, addflow);
+			ac.AddPoint(new PointF(100, 235));
+			addflow.AddLink(ac);
 			addflow.AddLink(new Link(c, d, null, addflow));
 
 			// The same kind of items, drawn by the control

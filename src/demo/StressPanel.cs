@@ -86,15 +86,15 @@ namespace demo
 				var signdigit = r.Next(0, 1000);
 				// One sign drives both axes, so each step moves both coordinates up or both down,
 				// by up to 999 each.
-				var signsign = signdigit < 500 ? 1 : -1;
+				var sign = signdigit < 500 ? 1 : -1;
 				var xdiv = (float)r.Next(0, 1000);
 				var ydiv = (float)r.Next(0, 1000);
-				nodecurrentx += signsign * xdiv;
+				nodecurrentx += sign * xdiv;
 				// A step that leaves the area is mirrored back: x = 300 with a step of -800 gives
 				// -500, then 1100.
 				if (nodecurrentx < 0) nodecurrentx += 2 * xdiv;
 				if (nodecurrentx > xarea) nodecurrentx -= 2 * xdiv;
-				nodecurrenty += signsign * ydiv;
+				nodecurrenty += sign * ydiv;
 				if (nodecurrenty < 0) nodecurrenty += 2 * ydiv;
 				if (nodecurrenty > yarea) nodecurrenty -= 2 * ydiv;
 				// Catches a mirror that still lands below zero when the area is narrower than a

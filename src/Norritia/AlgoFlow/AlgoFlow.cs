@@ -664,27 +664,27 @@ namespace Norritia.AlgoFlow
             ResetDist(nodes);
             ResetStatus(nodes);
             ResetInLink(nodes);
-            var tmpList = new List<Node> { root };
+            var queue = new List<Node> { root };
             int cost = 0;
             SetDist(root, 0);
             SetInLink(root, null);
             // Each round takes the queued node with the least Dist; an O(n) scan per round, so the
             // whole search is quadratic in the node count. Costs are taken as not negative.
-            while (tmpList.Count > 0)
+            while (queue.Count > 0)
             {
                 int minDist = int.MaxValue;
                 int minIndex = -1;
-                for (int j = 0; j < tmpList.Count; j++)
+                for (int j = 0; j < queue.Count; j++)
                 {
-                    cost = GetDist(tmpList[j]);
+                    cost = GetDist(queue[j]);
                     if (cost < minDist)
                     {
                         minIndex = j;
                         minDist = cost;
                     }
                 }
-                var node = tmpList[minIndex];
-                tmpList.RemoveAt(minIndex);
+                var node = queue[minIndex];
+                queue.RemoveAt(minIndex);
                 // The taken node's status is set back to NowInList rather than a done state, so
                 // later rounds can still lower its Dist through the branch below, even though it
                 // has left the list.
@@ -696,7 +696,7 @@ namespace Norritia.AlgoFlow
                         var nextNode = link.Org == node ? link.Dst : link.Org;
                         if (GetStatus(nextNode) == ShortedPathStatus.NotInList)
                         {
-                            tmpList.Add(nextNode);
+                            queue.Add(nextNode);
                             SetStatus(nextNode, ShortedPathStatus.NowInList);
                             // Example: a node taken at distance 3 reaching a new neighbour over a
                             // link of cost 4 gives that neighbour Dist 7 and records the link as

@@ -358,13 +358,13 @@ namespace Norritia.PrnFlow
 					StringFormat strfmt = new StringFormat();
 					strfmt.Alignment = StringAlignment.Center;
 					String str="- page "+this.pageNumber+" -";
-					Font fontArial = new Font("Times New Roman",12);
+					Font font = new Font("Times New Roman",12);
 					System.Drawing.Drawing2D.GraphicsState state = grfx.Save();
 					float k = PrnFlow.ToPoints(grfx);
-					grfx.DrawString(str, fontArial, Brushes.Black, (rci.Left+rci.Width/2)*k, (rci.Bottom+4)*k, strfmt);
+					grfx.DrawString(str, font, Brushes.Black, (rci.Left+rci.Width/2)*k, (rci.Bottom+4)*k, strfmt);
 					grfx.Restore(state);
 					strfmt.Dispose();
-					fontArial.Dispose();
+					font.Dispose();
 				}
 
 				this.pageNumber++;
@@ -545,10 +545,10 @@ namespace Norritia.PrnFlow
 			
 			// A return of 0 means GetLocaleInfo failed, and the .NET region setting is used
 			// instead; otherwise a value of "0" means metric.
-			int useMetric = PrnFlow.GetLocaleInfo(PrnFlow.GetUserDefaultLCID(),
+			int written = PrnFlow.GetLocaleInfo(PrnFlow.GetUserDefaultLCID(),
 				LOCALE_IMEASURE, sb, sb.Capacity);
 			
-			if (useMetric==0)
+			if (written==0)
 				return RegionInfo.CurrentRegion.IsMetric;
 			else
 				return sb.ToString()=="0";
