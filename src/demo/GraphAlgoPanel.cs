@@ -206,8 +206,7 @@ namespace demo
 			IEnumerable<Node> nodes = addflow.Items.OfType<Node>();
 			IEnumerable<Link> links = addflow.Items.OfType<Link>();
 			Connect.Begin(nodes, links);
-			var nn = Connect.GetArticulationPoints(nodes);
-			foreach (Node node in nn)
+			foreach (Node node in Connect.GetArticulationPoints(nodes))
 			{
 				EmphasizeNode(node, Color.Red);
 			}

@@ -135,7 +135,7 @@ namespace demo
 		private Link AddLink(AddFlow addflow, Node org, Node dst)
 		{
 			Link link = new Link(org, dst, null, addflow);
-			addflow.AddLink((Link)link);
+			addflow.AddLink(link);
 			return link;
 		}
 		

@@ -165,14 +165,14 @@ namespace demo
 		private Node AddNode(AddFlow addflow, float left, float top, float width,float height)
 		{
             Node node = new Node(left, top, width, height, null, addflow);
-			addflow.AddNode((Node)node);
+			addflow.AddNode(node);
             return node;
 		}
 		
 		private Link AddLink(AddFlow addflow, Node org, Node dst)
 		{
             Link link = new Link(org, dst, null, addflow);
-            addflow.AddLink((Link)link);
+            addflow.AddLink(link);
             return link;				
 		}
 		

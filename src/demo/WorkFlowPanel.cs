@@ -59,7 +59,7 @@ namespace demo
 
             // Images 0, 1 and 2 are keyed phone, mail and disc in the designer, so changing the
             // order of the image list changes which step shows which icon.
-            ImageList imageList = this.imageList1 as ImageList;
+            ImageList imageList = this.imageList1;
             node = new Node(70, 4, 87, 64, "Order Entry", addflow);
             node.ShapeFamily = ShapeFamily.Rectangle;
             node.GraphicsPath = null;

@@ -744,7 +744,7 @@ namespace Norritia.RouteFlow {
 			do {
 				modified = false;
 
-				PointF ptO, ptM;
+				PointF ptO;
 
 				// If segment i and segment i+3 cross strictly inside both of them, the two
 				// segments between them form a detour. The route is cut at the crossing point.

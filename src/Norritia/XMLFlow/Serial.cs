@@ -2205,11 +2205,10 @@ namespace Norritia.XMLFlow
             {
                 if (item is MyNode)
                 {
-                    Node node = (Node)item;
                     MyNode myNode = (MyNode)item;
                     if (myNode.pins.Count > 0)
-                        node.Pins = myNode.pins;
-                    addflow.AddNode(node);
+                        myNode.Pins = myNode.pins;
+                    addflow.AddNode(myNode);
                 }
             }
 
